@@ -12,7 +12,6 @@ using Excel;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Nortevo.ReportPanel;
 
 namespace Nortevo
 {

@@ -5,11 +5,6 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Controls;
 using System.ComponentModel;
-using Pelrolor.TopUp;
-using Nortevo.WebReference;
-using Nortevo.zalterix_bills_payment_serivce_v3;
-using Nortevo.localhost;
-using Nortevo.ParamoDpdc;
 using Newtonsoft.Json;
 using Microsoft.CSharp;
 

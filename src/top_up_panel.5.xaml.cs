@@ -3,9 +3,7 @@ using System.Management;
 using System.Security.Cryptography;
 using System.Windows;
 using System.Windows.Controls;
-using Nortevo.Pages;
 using Newtonsoft.Json;
-using EclipsePlanBuy.Page;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 namespace Nortevo
