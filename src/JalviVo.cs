@@ -314,7 +314,7 @@ namespace Nortevo
             if(ben_Name == "")
             {
                 MessageBox.Show("Ben.Name can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                installmentamount.Focus();
+                textBox6.Focus();
             }
             else
             {

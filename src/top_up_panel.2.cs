@@ -458,7 +458,7 @@ namespace Nortevo
                 else
                 {
                     MessageBox.Show("Payer Mobile No Can Not Be Empty", "Warning", MessageBoxButton.OK, MessageBoxImage.Warning);
-                    descoBillNotextBox.Focus();
+                    descoPayerMblnumber.Focus();
                 }
                 
             }

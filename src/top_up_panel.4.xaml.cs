@@ -330,7 +330,7 @@ namespace Nortevo
                     string url = "https://api.topup-service.example/PelrolortransactionMYCash/Utility_WZPDCL";
                     // Month and year go out as separate form fields. Both come from fields of this
                     // window, not from the text boxes read above.
-                    string postData = "service_type=WZPDCL&payerMobileNo=" + FormValue(PayerMBL) + "&billNo=" + FormValue(CoustomerNo) + "&billMonth=" + FormValue(westZoneYear) + "&billYear=" + FormValue(westZoneBillMonth) + "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json&transId=" + FormValue(trxId) + "&totalAmount=" + FormValue(amount);
+                    string postData = "service_type=WZPDCL&payerMobileNo=" + FormValue(PayerMBL) + "&billNo=" + FormValue(CoustomerNo) + "&billMonth=" + FormValue(westZoneBillMonth) + "&billYear=" + FormValue(westZoneYear) + "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json&transId=" + FormValue(trxId) + "&totalAmount=" + FormValue(amount);
                     string xml = urlParsing(url, postData);
                     dynamic myJsonResponse = JsonConvert.DeserializeObject(xml);
                     int statusCode = myJsonResponse.status;

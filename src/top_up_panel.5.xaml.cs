@@ -39,9 +39,9 @@ namespace Nortevo
                 {
                     string url = "https://api.topup-gateway.example/PelrolortransactionMYCash/Utility_WZPDCL";
                     // The mobile and bill numbers are escaped, but the month, year and credentials
-                    // are appended as they are. The month value is preceded by a literal space.
+                    // are appended as they are.
                     string urlparam = "service_type=" + "WZPDCL_Enquiry" + "&payerMobileNo=" + Uri.EscapeDataString(PayerMBL) + "&billNo="
-                        + Uri.EscapeDataString(CoustomerNo) + "&billMonth= " + westZoneBillMonth + "&billYear=" + westZoneYear + "&username=" + username + "&password=" + password +
+                        + Uri.EscapeDataString(CoustomerNo) + "&billMonth=" + westZoneBillMonth + "&billYear=" + westZoneYear + "&username=" + username + "&password=" + password +
                         "&format=json";
 
                     string s = urlParsing(url, urlparam);

@@ -216,8 +216,7 @@ namespace Nortevo
             try
             {
                 // The DatePicker's Text is empty rather than null when no date is picked.
-                // Convert.ToDateTime then throws, and the catch shows that message.
-                if (trainjourney.Text != null)
+                if (trainjourney.Text != "")
                 {
                     // The displayed text is parsed with the current culture's date format.
                     jjdate = Convert.ToDateTime(trainjourney.Text.Trim());
