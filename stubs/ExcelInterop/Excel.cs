@@ -5,9 +5,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public enum XlWindowState
     {
-        xlMaximized,
-        xlMinimized,
-        xlNormal
+        xlMaximized
     }
 
     public enum XlWBATemplate
