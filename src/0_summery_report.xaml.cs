@@ -49,7 +49,7 @@ namespace Nortevo
 
                     if (status == 200)
                     {
-                        int totalamount = parsedJson.total_amount;
+                        decimal totalamount = parsedJson.total_amount;
                         string TrxId = parsedJson.trans_id;
                         // A zero total means there is nothing to pay. The service text is shown
                         // and the Pay button stays hidden, so a payment cannot start from this
@@ -77,7 +77,7 @@ namespace Nortevo
                                 descoBillAmount.Visibility = Visibility.Visible;
                                 descotrxLabel.Visibility = Visibility.Visible;
                                 descoTrxId.Visibility = Visibility.Visible;
-                                descoBillAmount.Text = totalamount.ToString();
+                                descoBillAmount.Text = totalamount.ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 descoTrxId.Text = TrxId;
                                 backToDesco.Visibility = Visibility.Visible;
                                 descoBillPay.Visibility = Visibility.Visible;
@@ -380,10 +380,9 @@ namespace Nortevo
                 if (System.Text.RegularExpressions.Regex.IsMatch(txt_msisdn_number1.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    // Only the last character is removed, on the assumption that the bad character
-                    // was just typed at the end. Setting Text raises this handler again, and it
-                    // checks the shortened value.
-                    txt_msisdn_number1.Text = txt_msisdn_number1.Text.Remove(txt_msisdn_number1.Text.Length - 1);
+                    // Every non-digit is removed, wherever it stands. Setting Text raises this
+                    // handler again, and it checks the cleaned value.
+                    txt_msisdn_number1.Text = System.Text.RegularExpressions.Regex.Replace(txt_msisdn_number1.Text, "[^0-9]", "");
                 }
                 else
                 {

@@ -1082,7 +1082,7 @@ namespace Nortevo
                 if (Regex.IsMatch(txt_q_amount_min.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_q_amount_min.Text = txt_q_amount_min.Text.Remove(txt_q_amount_min.Text.Length - 1);
+                    txt_q_amount_min.Text = Regex.Replace(txt_q_amount_min.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1102,7 +1102,7 @@ namespace Nortevo
                 if (Regex.IsMatch(txt_q_amount_max.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_q_amount_max.Text = txt_q_amount_max.Text.Remove(txt_q_amount_max.Text.Length - 1);
+                    txt_q_amount_max.Text = Regex.Replace(txt_q_amount_max.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1122,7 +1122,7 @@ namespace Nortevo
                 if (Regex.IsMatch(txt_acc_no.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_acc_no.Text = txt_acc_no.Text.Remove(txt_acc_no.Text.Length - 1);
+                    txt_acc_no.Text = Regex.Replace(txt_acc_no.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1142,7 +1142,7 @@ namespace Nortevo
                 if (Regex.IsMatch(polly_amount_min.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    polly_amount_min.Text = polly_amount_min.Text.Remove(polly_amount_min.Text.Length - 1);
+                    polly_amount_min.Text = Regex.Replace(polly_amount_min.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1162,7 +1162,7 @@ namespace Nortevo
                 if (Regex.IsMatch(polly_amount_max.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    polly_amount_max.Text = polly_amount_max.Text.Remove(polly_amount_max.Text.Length - 1);
+                    polly_amount_max.Text = Regex.Replace(polly_amount_max.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1182,7 +1182,7 @@ namespace Nortevo
                 if (Regex.IsMatch(polly_bill_no.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    polly_bill_no.Text = polly_bill_no.Text.Remove(polly_bill_no.Text.Length - 1);
+                    polly_bill_no.Text = Regex.Replace(polly_bill_no.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1202,7 +1202,7 @@ namespace Nortevo
                 if (Regex.IsMatch(txt_amount_min.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_amount_min.Text = txt_amount_min.Text.Remove(txt_amount_min.Text.Length - 1);
+                    txt_amount_min.Text = Regex.Replace(txt_amount_min.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1222,7 +1222,7 @@ namespace Nortevo
                 if (Regex.IsMatch(txt_amount_max.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_amount_max.Text = txt_amount_max.Text.Remove(txt_amount_max.Text.Length - 1);
+                    txt_amount_max.Text = Regex.Replace(txt_amount_max.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -1242,7 +1242,7 @@ namespace Nortevo
                 if (Regex.IsMatch(txt_phone_no.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_phone_no.Text = txt_phone_no.Text.Remove(txt_phone_no.Text.Length - 1);
+                    txt_phone_no.Text = Regex.Replace(txt_phone_no.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)

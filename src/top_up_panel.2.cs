@@ -48,10 +48,10 @@ namespace Nortevo
                     // Any other value falls through to the server's message field.
                     if (dyanmicResult.status == 200)
                     {
-                        // The dynamic conversion to int throws if total_amount is missing or not
-                        // an integer, and the catch block below then shows that exception's
+                        // The dynamic conversion to decimal throws if total_amount is missing or
+                        // not a number, and the catch block below then shows that exception's
                         // message.
-                        int totalamount = dyanmicResult.total_amount;
+                        decimal totalamount = dyanmicResult.total_amount;
                         string TrxId = dyanmicResult.trans_id;
                         // An amount of zero or less is treated as nothing to pay. Only a positive
                         // amount shows the amount box and the submit button.
@@ -62,7 +62,7 @@ namespace Nortevo
                                 amountlabel.Visibility = System.Windows.Visibility.Visible;
                                 amountTextBox.Visibility = System.Windows.Visibility.Visible;
                                 dpdcbillsubmit.Visibility = System.Windows.Visibility.Visible;
-                                amountTextBox.Text = totalamount.ToString();
+                                amountTextBox.Text = totalamount.ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 // The enquiry's trans_id is kept in pwTrxId. The pay call reads it
                                 // back from there as transId, so it must survive until submit.
                                 pwTrxId.Text = TrxId;
@@ -148,6 +148,8 @@ namespace Nortevo
                 amountTextBox.Visibility = System.Windows.Visibility.Hidden;
                 amountTextBox.Text = null;
                 pwTrxId.Text = null;
+                pwTrxId.Visibility = System.Windows.Visibility.Hidden;
+                trxlabel.Visibility = System.Windows.Visibility.Hidden;
                 // These fields are cleared as well, so a later enquiry fails the non-empty check
                 // until a new year and month are chosen.
                 dpdcBillyear = null;
@@ -225,6 +227,7 @@ namespace Nortevo
         }
         private void dpdcbillsubmit_Click(object sender, RoutedEventArgs e)
         {
+            if (dpdcbillPay.IsBusy) return;
             // Sets the loading state before the worker starts, so the panel shows as busy at once.
             this.Dispatcher.Invoke((Action)(() =>
             {
@@ -243,10 +246,9 @@ namespace Nortevo
 
             // dpdcbillPay is shared with the DESCO enquiry. Its handlers are attached for each run
             // and detached in the completed handler, so only one job's DoWork is wired at a time.
+            // A click while the worker is busy returns at the top, before anything is hidden.
             dpdcbillPay.DoWork += new System.ComponentModel.DoWorkEventHandler(dpdcBillPayDoWork);
             dpdcbillPay.RunWorkerCompleted += new RunWorkerCompletedEventHandler(dpdcBillRunWorkerCompleted);
-            // If the worker is still busy, no new run starts, but the handlers above have already
-            // been attached.
             if (!dpdcbillPay.IsBusy)
             {
                 dpdcbillPay.RunWorkerAsync();
@@ -421,6 +423,7 @@ namespace Nortevo
         /// </summary>
         private void descoBillPayEnquri_Click(object sender, RoutedEventArgs e)
         {
+            if (dpdcbillPay.IsBusy) return;
             string payerNumber = "";
             string descoCustomerNo = "";
             payerNumber = descoPayerMblnumber.Text.ToString();

@@ -20,6 +20,7 @@ namespace Nortevo
         /// time.
         /// </summary>
         private void dpdcEnquiry_Click(object sender, RoutedEventArgs e) {
+            if (dpdcbillPay.IsBusy) return;
 
             string customerMobile = dpdcPayerMBL.Text.ToString();
             string coNo = dpdcCoustomerNo.Text.ToString();
@@ -73,6 +74,7 @@ namespace Nortevo
 
         private void wasaBillPay_Click(object sender, RoutedEventArgs e)
         {
+            if (wasaBillPay.IsBusy) return;
             WasaBillPay.Visibility = Visibility.Hidden;
             backToWasa.Visibility = Visibility.Hidden;
             wasaBillPay.DoWork += new DoWorkEventHandler(wasa_BillPay_DoWork);
@@ -123,7 +125,7 @@ namespace Nortevo
                 // request entirely and only offers the way back to the form.
                 if (CoustomerNo != "" && PayerMBL != "" && amount != "" && trxId != "")
                 {
-                    string url = "https://api.utility-gateway.example/PelrolortransactionMYCash/Utility_DESCO";
+                    string url = "https://api.utility-gateway.example/PelrolortransactionMYCash/Utility_WASA";
                     // Every user-supplied value goes through FormValue. This keeps an '&' or '='
                     // typed into a field from splitting or adding form parameters.
                     string postData = "service_type=WASA&payerMobileNo=" + FormValue(PayerMBL) + "&billNo=" + FormValue(CoustomerNo) + "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json&transId=" + FormValue(trxId) + "&totalAmount=" + FormValue(amount);
@@ -187,6 +189,7 @@ namespace Nortevo
         }
         private void wasaEnquiry_Click(object sender, RoutedEventArgs e)
         {
+            if (wasaBillPay.IsBusy) return;
             string customerMobile = wasaCoustomerMobileNo.Text.ToString();
             string coNo = wasaCoustomerNo.Text.ToString();
           
@@ -234,9 +237,10 @@ namespace Nortevo
 
         private void westZoneEnquiry_Click(object sender, RoutedEventArgs e)
         {
+            if (wasaBillPay.IsBusy) return;
             string coNo = westZoneCoustomerNumber.Text.ToString();
             string customerMobile = westZoneCoustomerMobileNo.Text.ToString();
-            if (westZoneYear != "" || westZoneBillMonth != "")
+            if (westZoneYear != "" && westZoneBillMonth != "")
             {
                 if (coNo != "")
                 {
@@ -252,9 +256,8 @@ namespace Nortevo
                             westZoneEnquiry.Visibility = Visibility.Hidden;
                             westZoneCoustomerNumber.IsReadOnly = true;
                             westZoneCoustomerMobileNo.IsReadOnly = true;
-                            // The west zone enquiry reuses the water worker. Running it while a
-                            // water operation is busy skips RunWorkerAsync, but the handlers are
-                            // still attached.
+                            // The west zone enquiry reuses the water worker. A click while a
+                            // water operation is busy returns at the top of this handler.
                             wasaBillPay.DoWork += new DoWorkEventHandler(westZoneEnquiry_DoWork);
                             wasaBillPay.RunWorkerCompleted += new RunWorkerCompletedEventHandler(westZoneEnquiry_RunWorkerCompleted);
                             if (!wasaBillPay.IsBusy)
@@ -282,6 +285,7 @@ namespace Nortevo
         }
         private void westZoneBillPay_Click(object sender, RoutedEventArgs e)
         {
+            if (wasaBillPay.IsBusy) return;
             westZoneBillPay.Visibility = Visibility.Hidden;
             backTowestZone.Visibility = Visibility.Hidden;
             // The payment handlers are attached here and detached in

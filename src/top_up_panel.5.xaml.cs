@@ -52,9 +52,8 @@ namespace Nortevo
                     int status = jsonDe.status;
                     if (status == 200)
                     {
-                        // total_amount is converted to int, so a fractional amount in the response
-                        // throws rather than being rounded.
-                        int totalamount = jsonDe.total_amount;
+                        // total_amount is read as decimal, so a fractional amount is shown as sent.
+                        decimal totalamount = jsonDe.total_amount;
                         string TrxId = jsonDe.trans_id;
                         // A successful status with a zero or negative total is treated as "nothing
                         // to pay", and the service's msg_text is shown instead of the amount.
@@ -65,7 +64,7 @@ namespace Nortevo
                                 WestZoneBillAmountLevel.Visibility = Visibility.Visible;
                                 westZoneBillAmount.Visibility = Visibility.Visible;
                                 westZoneBillPay.Visibility = Visibility.Visible;
-                                westZoneBillAmount.Text = totalamount.ToString();
+                                westZoneBillAmount.Text = totalamount.ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 westZoneBillTrx.Text = TrxId;
                                 backTowestZone.Visibility = Visibility.Visible;
                                 WestZoneBillTrxLevel.Visibility = Visibility.Visible;
@@ -178,9 +177,8 @@ namespace Nortevo
                     // shows message.
                     if (status == 200)
                     {
-                        // The amount is read as an int, so a decimal value in the response throws
-                        // and is reported by the catch block.
-                        int totalamount = jsonDe.total_amount;
+                        // The amount is read as decimal, so a fractional value is kept.
+                        decimal totalamount = jsonDe.total_amount;
                         string TrxId = jsonDe.trans_id;
                         if (totalamount > 0)
                         {
@@ -190,7 +188,7 @@ namespace Nortevo
                                 wasabillAmountLevel.Visibility = Visibility.Visible;
                                 wasaBillAmount.Visibility = Visibility.Visible;
                                 WasaBillPay.Visibility = Visibility.Visible;
-                                wasaBillAmount.Text = totalamount.ToString();
+                                wasaBillAmount.Text = totalamount.ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 wasaBillTrx.Text = TrxId;
                                 backToWasa.Visibility = Visibility.Visible;
                                 wasatrxLevel.Visibility = Visibility.Visible;

@@ -30,15 +30,13 @@ namespace Nortevo
         {
             try
             {
-                // The pattern matches any single non-digit anywhere, so an empty box never matches
-                // and the Remove below never sees a length of zero.
+                // The pattern matches any single non-digit anywhere, so an empty box never matches.
                 if (Regex.IsMatch(amount1.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    // Drops only the last character, which assumes the offending one was just
-                    // typed at the end. Assigning Text raises this handler again, so pasted text
-                    // such as "12a3" loses one character per pass, with a message each time, until
-                    // only digits remain ("12").
-                    amount1.Text = amount1.Text.Remove(amount1.Text.Length - 1);
+                    // Drops every non-digit wherever it stands, so pasted text such as "12a3"
+                    // becomes "123" with one message. Assigning Text raises this handler again,
+                    // which then sees only digits.
+                    amount1.Text = Regex.Replace(amount1.Text, "[^0-9]", "");
                 }
                 else
                 {
@@ -115,9 +113,9 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(txt_msisdn_number2.Text, "[^0-9]") ) {
                     MessageBox.Show("Please enter only numbers.");
-                    // Same last-character trim as the amount boxes; the assignment re-enters this
-                    // handler, which then re-checks the 11-digit rule on the trimmed text.
-                    txt_msisdn_number2.Text = txt_msisdn_number2.Text.Remove(txt_msisdn_number2.Text.Length - 1);
+                    // Same non-digit strip as the amount boxes; the assignment re-enters this
+                    // handler, which then re-checks the 11-digit rule on the stripped text.
+                    txt_msisdn_number2.Text = Regex.Replace(txt_msisdn_number2.Text, "[^0-9]", "");
                 }
                 else
                 {
@@ -177,7 +175,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(amount2.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    amount2.Text = amount2.Text.Remove(amount2.Text.Length - 1);
+                    amount2.Text = Regex.Replace(amount2.Text, "[^0-9]", "");
                 }
                 else
                 {
@@ -232,7 +230,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(txt_msisdn_number3.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_msisdn_number3.Text = txt_msisdn_number3.Text.Remove(txt_msisdn_number3.Text.Length - 1);
+                    txt_msisdn_number3.Text = Regex.Replace(txt_msisdn_number3.Text, "[^0-9]", "");
                 }
                 else
                 {
@@ -281,7 +279,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(amount3.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    amount3.Text = amount3.Text.Remove(amount3.Text.Length - 1);
+                    amount3.Text = Regex.Replace(amount3.Text, "[^0-9]", "");
                 }
                 else
                 {
@@ -324,7 +322,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(txt_msisdn_number4.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    txt_msisdn_number4.Text = txt_msisdn_number4.Text.Remove(txt_msisdn_number4.Text.Length - 1);
+                    txt_msisdn_number4.Text = Regex.Replace(txt_msisdn_number4.Text, "[^0-9]", "");
                 }
                 else
                 {
@@ -360,7 +358,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(amount4.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    amount4.Text = amount4.Text.Remove(amount4.Text.Length - 1);
+                    amount4.Text = Regex.Replace(amount4.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -383,9 +381,8 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(dpdcCoustomerNo.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    // Assigning Text re-enters this handler until no non-digit is left, one
-                    // trailing character per pass.
-                    dpdcCoustomerNo.Text = dpdcCoustomerNo.Text.Remove(dpdcCoustomerNo.Text.Length - 1);
+                    // Assigning Text re-enters this handler once, with every non-digit gone.
+                    dpdcCoustomerNo.Text = Regex.Replace(dpdcCoustomerNo.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -404,7 +401,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(wasaCoustomerNo.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    wasaCoustomerNo.Text = wasaCoustomerNo.Text.Remove(wasaCoustomerNo.Text.Length - 1);
+                    wasaCoustomerNo.Text = Regex.Replace(wasaCoustomerNo.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -417,17 +414,13 @@ namespace Nortevo
             }
         }
 
-        /// <summary>
-        /// This handler reads and trims wasaCoustomerNo rather than its own box, so any change here
-        /// filters that field.
-        /// </summary>
         private void westZoneCoustomerphone_TextChanged(object sender, TextChangedEventArgs e)
         {
             try
             {
-                if (Regex.IsMatch(wasaCoustomerNo.Text, "[^0-9]")) {
+                if (Regex.IsMatch(westZoneCoustomerMobileNo.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    wasaCoustomerNo.Text = wasaCoustomerNo.Text.Remove(wasaCoustomerNo.Text.Length - 1);
+                    westZoneCoustomerMobileNo.Text = Regex.Replace(westZoneCoustomerMobileNo.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -451,7 +444,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(westZoneCoustomerNumber.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    westZoneCoustomerNumber.Text = westZoneCoustomerNumber.Text.Remove(westZoneCoustomerNumber.Text.Length - 1);
+                    westZoneCoustomerNumber.Text = Regex.Replace(westZoneCoustomerNumber.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -470,7 +463,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(wasaCoustomerMobileNo.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    wasaCoustomerMobileNo.Text = wasaCoustomerMobileNo.Text.Remove(wasaCoustomerMobileNo.Text.Length - 1);
+                    wasaCoustomerMobileNo.Text = Regex.Replace(wasaCoustomerMobileNo.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -489,7 +482,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(westZoneCoustomerMobileNo.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    westZoneCoustomerMobileNo.Text = westZoneCoustomerMobileNo.Text.Remove(westZoneCoustomerMobileNo.Text.Length - 1);
+                    westZoneCoustomerMobileNo.Text = Regex.Replace(westZoneCoustomerMobileNo.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -508,7 +501,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(beximco_account_number.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    beximco_account_number.Text = beximco_account_number.Text.Remove(beximco_account_number.Text.Length - 1);
+                    beximco_account_number.Text = Regex.Replace(beximco_account_number.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -527,7 +520,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(beximco_bill_amount.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    beximco_bill_amount.Text = beximco_bill_amount.Text.Remove(beximco_bill_amount.Text.Length - 1);
+                    beximco_bill_amount.Text = Regex.Replace(beximco_bill_amount.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -546,7 +539,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(account_no.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    account_no.Text = account_no.Text.Remove(account_no.Text.Length - 1);
+                    account_no.Text = Regex.Replace(account_no.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -565,7 +558,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(bill_amount.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    bill_amount.Text = bill_amount.Text.Remove(bill_amount.Text.Length - 1);
+                    bill_amount.Text = Regex.Replace(bill_amount.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -585,7 +578,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(polly_bill_pay_number.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    polly_bill_pay_number.Text = polly_bill_pay_number.Text.Remove(polly_bill_pay_number.Text.Length - 1);
+                    polly_bill_pay_number.Text = Regex.Replace(polly_bill_pay_number.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -604,7 +597,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(polly_bill_pay_amount.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    polly_bill_pay_amount.Text = polly_bill_pay_amount.Text.Remove(polly_bill_pay_amount.Text.Length - 1);
+                    polly_bill_pay_amount.Text = Regex.Replace(polly_bill_pay_amount.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -624,7 +617,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(polly_accountnumber.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    polly_accountnumber.Text = polly_accountnumber.Text.Remove(polly_accountnumber.Text.Length - 1);
+                    polly_accountnumber.Text = Regex.Replace(polly_accountnumber.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -643,7 +636,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(Polly_confirmaccnumber.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    Polly_confirmaccnumber.Text = Polly_confirmaccnumber.Text.Remove(Polly_confirmaccnumber.Text.Length - 1);
+                    Polly_confirmaccnumber.Text = Regex.Replace(Polly_confirmaccnumber.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -660,11 +653,10 @@ namespace Nortevo
         {
             try
             {
-                // The digit-only filter applies to this box as well, so letters typed into it are
-                // removed one trailing character at a time.
-                if (Regex.IsMatch(pollycoustinername.Text, "[^0-9]")) {
-                    MessageBox.Show("Please enter only numbers.");
-                    pollycoustinername.Text = pollycoustinername.Text.Remove(pollycoustinername.Text.Length - 1);
+                // A name takes letters, so this box drops digits instead.
+                if (Regex.IsMatch(pollycoustinername.Text, "[0-9]")) {
+                    MessageBox.Show("Please enter only letters.");
+                    pollycoustinername.Text = Regex.Replace(pollycoustinername.Text, "[0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -684,7 +676,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(coustomerphonenumber.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    coustomerphonenumber.Text = coustomerphonenumber.Text.Remove(coustomerphonenumber.Text.Length - 1);
+                    coustomerphonenumber.Text = Regex.Replace(coustomerphonenumber.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -704,7 +696,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(dpdcPayerMBL.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    dpdcPayerMBL.Text = dpdcPayerMBL.Text.Remove(dpdcPayerMBL.Text.Length - 1);
+                    dpdcPayerMBL.Text = Regex.Replace(dpdcPayerMBL.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -723,7 +715,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(descoBillNotextBox.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    descoBillNotextBox.Text = descoBillNotextBox.Text.Remove(descoBillNotextBox.Text.Length - 1);
+                    descoBillNotextBox.Text = Regex.Replace(descoBillNotextBox.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)
@@ -746,7 +738,7 @@ namespace Nortevo
             {
                 if (Regex.IsMatch(descoPayerMblnumber.Text, "[^0-9]")) {
                     MessageBox.Show("Please enter only numbers.");
-                    descoPayerMblnumber.Text = descoPayerMblnumber.Text.Remove(descoPayerMblnumber.Text.Length - 1);
+                    descoPayerMblnumber.Text = Regex.Replace(descoPayerMblnumber.Text, "[^0-9]", "");
                 }
             }
             catch (Exception ex)

@@ -479,9 +479,9 @@ namespace Nortevo
                 if (Regex.IsMatch(destinationcharacter.Text, "[^a-zA-Z ]"))
                 {
                     MessageBox.Show("Please enter only English Character.");
-                    // Assumes the offending character was typed last. Setting Text raises
-                    // TextChanged again, so the check reruns on the shorter text until it passes.
-                    destinationcharacter.Text = destinationcharacter.Text.Remove(destinationcharacter.Text.Length - 1);
+                    // Drops every such character wherever it stands. Setting Text raises
+                    // TextChanged again, so the check reruns on the cleaned text.
+                    destinationcharacter.Text = Regex.Replace(destinationcharacter.Text, "[^a-zA-Z ]", "");
                 }
                 else
                 {
@@ -774,7 +774,7 @@ namespace Nortevo
                 if (Regex.IsMatch(passengerAgeTextBox.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    passengerAgeTextBox.Text = passengerAgeTextBox.Text.Remove(passengerAgeTextBox.Text.Length - 1);
+                    passengerAgeTextBox.Text = Regex.Replace(passengerAgeTextBox.Text, "[^0-9]", "");
                 }
                 else
                 {
@@ -1038,9 +1038,9 @@ namespace Nortevo
                 if (Regex.IsMatch(phoneNumberTextBox.Text, "[^0-9]"))
                 {
                     MessageBox.Show("Please enter only numbers.");
-                    // Removes the last character. Setting Text raises this handler again, which
-                    // re-checks the shorter text.
-                    phoneNumberTextBox.Text = phoneNumberTextBox.Text.Remove(phoneNumberTextBox.Text.Length - 1);
+                    // Removes every non-digit. Setting Text raises this handler again, which
+                    // re-checks the cleaned text.
+                    phoneNumberTextBox.Text = Regex.Replace(phoneNumberTextBox.Text, "[^0-9]", "");
                 }
                 else
                 {
