@@ -31,7 +31,7 @@ namespace Nortevo
                 {
                     string uri = "https://api.topup-service.example/transactionMYCash/Utility_DESCO";
                     string data = "service_type=" + "DESCO_Enquiry" + "&payerMobileNo=" + PayerMblnumber + "&billNo=" + descoBillNo + 
-                        "&username=" + username + "&password=" + password + "&format=json";
+                        "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json";
 
                     var res = urlParsing(uri, data);
 
@@ -236,7 +236,7 @@ namespace Nortevo
                     // total_amount, taken from the display boxes. A payment is therefore tied to
                     // the last successful enquiry on screen.
                     string data = "service_type=" + "DESCO" + "&payerMobileNo=" + PayerMblnumber + "&billNo=" + BillNo + 
-                        "&username=" + username + "&password=" + password + "&format=json" +
+                        "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json" +
                         "&transId="+ TrxId+ "&totalAmount=" + Amount;
 
                     var res = urlParsing(uri, data);

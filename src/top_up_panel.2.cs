@@ -39,8 +39,8 @@ namespace Nortevo
                     // service_type=DPDC_Enquiry only asks for the amount due. The pay call in
                     // dpdcBillPayDoWork sends the same fields with service_type=DPDC, plus transId
                     // and totalAmount.
-                    string param = "service_type=DPDC_Enquiry&payerMobileNo=" + PayerMBL + "&billNo=" + CoustomerNo + "&billMonth=" + dpdcBillmonth + "&location=" + dpdcBillLocation + "&billYear=" + dpdcBillyear + "&username=" + username +
-                    "&password=" + password + "&format=json";
+                    string param = "service_type=DPDC_Enquiry&payerMobileNo=" + PayerMBL + "&billNo=" + CoustomerNo + "&billMonth=" + dpdcBillmonth + "&location=" + FormValue(dpdcBillLocation) + "&billYear=" + dpdcBillyear + "&username=" + FormValue(username) +
+                    "&password=" + FormValue(password) + "&format=json";
                     string strResult = urlParsing(url, param);
                     dynamic dyanmicResult = JsonConvert.DeserializeObject(strResult);
 
@@ -294,8 +294,8 @@ namespace Nortevo
                 if (CoustomerNo != "" && dpdcBillLocation != "" && PayerMBL != "" && dpdcBillyear != "" && dpdcBillmonth != "" && amount != "")
                 {
                     string url = "https://api.billpay.example/PelrolortransactionMYCash/Utility_DPDC";
-                    string param = "service_type=DPDC&payerMobileNo=" + PayerMBL + "&billNo=" + CoustomerNo + "&billMonth=" + dpdcBillmonth + "&location=" + dpdcBillLocation + "&billYear=" + dpdcBillyear + "&username=" + username +
-                    "&password=" + password + "&format=json&transId="+TrxId+"&totalAmount="+amount;
+                    string param = "service_type=DPDC&payerMobileNo=" + PayerMBL + "&billNo=" + CoustomerNo + "&billMonth=" + dpdcBillmonth + "&location=" + FormValue(dpdcBillLocation) + "&billYear=" + dpdcBillyear + "&username=" + FormValue(username) +
+                    "&password=" + FormValue(password) + "&format=json&transId="+TrxId+"&totalAmount="+amount;
                     string strResult = urlParsing(url, param);
                     dynamic dyanmicResult = JsonConvert.DeserializeObject(strResult);
                     // The dynamic conversion to int throws if status is missing or not numeric,

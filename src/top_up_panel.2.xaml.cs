@@ -50,13 +50,14 @@ namespace Nortevo
 
                 if (Account_no != "" && txt_conn_type != "" && abill_amount != "")
                 {
-                    string Url = "http://pos.topup-service.example/default/api/qubee/wimax_topup.php";
-                    string postData = "iemi_no=" + username + "&account_no=" +Account_no + "&amount=" + abill_amount + "&con_type=" + txt_conn_type + "&pin_code=" + password + "&wimax=qubee";
+                    string Url = "https://pos.topup-service.example/default/api/qubee/wimax_topup.php";
+                    string postData = "iemi_no=" + FormValue(username) + "&account_no=" +Account_no + "&amount=" + abill_amount + "&con_type=" + txt_conn_type + "&pin_code=" + FormValue(password) + "&wimax=qubee";
                     string parsingdata = urlParsing(Url, postData);
 
                     if (parsingdata != "")
                     {
                         string[] statement = parsingdata.Split('@');
+                        Array.Resize(ref statement, Math.Max(statement.Length, 8));
                         string Message = "";
                         {
                             Message += "Message: " + statement[1] + "\r\n";
@@ -117,8 +118,8 @@ namespace Nortevo
                 }));
                 if (polly__reg_account_number != "" && polly_coustiner_name != "" && coustomer_phone_number != "")
                 {
-                    string Url = "http://pos.topup-service.example/default/api/polli/polli_regs.php";
-                    string postData = "imei_no=" + username + "&pin_code=" +password + "&acc_no=" + polly__reg_account_number + "&cust_phn=" + coustomer_phone_number + "&cust_name=" + polly_coustiner_name; 
+                    string Url = "https://pos.topup-service.example/default/api/polli/polli_regs.php";
+                    string postData = "imei_no=" + FormValue(username) + "&pin_code=" + FormValue(password) + "&acc_no=" + polly__reg_account_number + "&cust_phn=" + coustomer_phone_number + "&cust_name=" + FormValue(polly_coustiner_name);
                     string parsingdata = urlParsing(Url, postData);
                     if (parsingdata != "")
                     {
@@ -168,13 +169,14 @@ namespace Nortevo
                 }));
                 if (billnumber != "" && polly_bill_amount != "")
                 {
-                    string Url = "http://pos.topup-service.example/default/api/polli/polli.php";
-                    string postData = "imei_no=" + username + "&pin_code=" + password + "&bill_no=" + billnumber + "&amount=" + polly_bill_amount;
+                    string Url = "https://pos.topup-service.example/default/api/polli/polli.php";
+                    string postData = "imei_no=" + FormValue(username) + "&pin_code=" + FormValue(password) + "&bill_no=" + billnumber + "&amount=" + polly_bill_amount;
                     string parsingdata = urlParsing(Url, postData);
 
                     if (parsingdata != "")
                     {
                         string[] statement = parsingdata.Split('@');
+                        Array.Resize(ref statement, Math.Max(statement.Length, 6));
                         String p = "";
                         p += "\r\n";
                         p += "Message :" + statement[1] + "\r\n ";
@@ -205,6 +207,10 @@ namespace Nortevo
         }
         void pollybiddut_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            PanelLoading = false;
+            button1.IsEnabled = true;
+            if (e.Error != null)
+                System.Windows.MessageBox.Show(e.Error.Message);
             pollybiddut.DoWork -= pollybiddut_DoWork;
             pollybiddut.RunWorkerCompleted -= pollybiddut_RunWorkerCompleted;
             pollybiddut.WorkerSupportsCancellation = true;
@@ -230,8 +236,8 @@ namespace Nortevo
 
             try
             {
-                string Url = "http://pos.topup-service.example/default/Selvenex/selvenex_balnce_and_mini_statement2.php";
-                string postData = "name=" + username + "&number=" + password;
+                string Url = "https://pos.topup-service.example/default/Selvenex/selvenex_balnce_and_mini_statement2.php";
+                string postData = "name=" + FormValue(username) + "&number=" + FormValue(password);
                 string parsingdata = urlParsing(Url, postData);
 
                 if (parsingdata != "")
@@ -268,7 +274,7 @@ namespace Nortevo
             string filename = "";
             OpenFileDialog theDialog = new OpenFileDialog();
             theDialog.Filter = "Excell File |*.xls;*.xlsx";
-            if (theDialog.ShowDialog() == true)
+            if (this.Dispatcher.Invoke(() => theDialog.ShowDialog()) == true)
             {
                 string FileExtension = Path.GetExtension(theDialog.FileName);
                 if (FileExtension.Equals(".xls") || FileExtension.Equals(".xlsx"))
@@ -281,10 +287,11 @@ namespace Nortevo
 
                     if (filename != "")
                     {
+                        FileStream stream = null;
                         try
                         {
                             String file_name = Path.GetFileName(filename);
-                            FileStream stream = File.Open(filename, FileMode.Open, FileAccess.Read);
+                            stream = File.Open(filename, FileMode.Open, FileAccess.Read);
                             IExcelDataReader excelReader;
                             DataSet result;
                             if (FileExtension.Equals(".xls"))
@@ -317,8 +324,8 @@ namespace Nortevo
                                     {
 
 
-                                        string Url = "http://pos.topup-service.example/default/api/topup.php";
-                                        string postData = "iemi_no=" + username + "&msisdn=" + number + "&amount=" + amount + "&con_type=" + connectiontype + "&pin_code=" + password;
+                                        string Url = "https://pos.topup-service.example/default/api/topup.php";
+                                        string postData = "iemi_no=" + FormValue(username) + "&msisdn=" + number + "&amount=" + amount + "&con_type=" + connectiontype + "&pin_code=" + FormValue(password);
                                         String parsingdata = urlParsing(Url, postData);
                                         if (parsingdata != "")
                                         {
@@ -394,6 +401,10 @@ namespace Nortevo
                             }));
                             
                         }
+                        finally
+                        {
+                            stream?.Dispose();
+                        }
                     }
                     else
                     {
@@ -452,6 +463,7 @@ namespace Nortevo
         }
         private void button1_Click(object sender, RoutedEventArgs e)
         {
+            if (worker3.IsBusy) return;
 
             if (account_no.Text.Equals(""))
             {
@@ -505,17 +517,15 @@ namespace Nortevo
             request.ContentType = "application/x-www-form-urlencoded";
             var postData = postdata;
             var data = Encoding.UTF8.GetBytes(postData);
-            var stream = request.GetRequestStream();
-            stream.Write(data, 0, data.Length);
-            WebResponse webResponse = request.GetResponse();
-            Stream postresponse = webResponse.GetResponseStream();
-            StreamReader reader = new StreamReader(postresponse);
-            string posteddata = reader.ReadToEnd();
-
-            postresponse.Dispose();
-            reader.Dispose();
-
-            return posteddata;
+            using (var stream = request.GetRequestStream())
+                stream.Write(data, 0, data.Length);
+            using (WebResponse webResponse = request.GetResponse())
+            using (Stream postresponse = webResponse.GetResponseStream())
+            using (StreamReader reader = new StreamReader(postresponse))
+            {
+                string posteddata = reader.ReadToEnd();
+                return posteddata;
+            }
 
         }
 
@@ -561,7 +571,7 @@ namespace Nortevo
             }
             else
             {
-                return;
+                e.Handled = true;
             }
         }
 

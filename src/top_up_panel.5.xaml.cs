@@ -41,7 +41,7 @@ namespace Nortevo
                     // The mobile and bill numbers are escaped, but the month, year and credentials
                     // are appended as they are.
                     string urlparam = "service_type=" + "WZPDCL_Enquiry" + "&payerMobileNo=" + Uri.EscapeDataString(PayerMBL) + "&billNo="
-                        + Uri.EscapeDataString(CoustomerNo) + "&billMonth=" + westZoneBillMonth + "&billYear=" + westZoneYear + "&username=" + username + "&password=" + password +
+                        + Uri.EscapeDataString(CoustomerNo) + "&billMonth=" + westZoneBillMonth + "&billYear=" + westZoneYear + "&username=" + FormValue(username) + "&password=" + FormValue(password) +
                         "&format=json";
 
                     string s = urlParsing(url, urlparam);
@@ -165,7 +165,7 @@ namespace Nortevo
                 if (CoustomerNo != "" && PayerMBL != "")
                 {
                     string url = "https://api.utility-gateway.example/PelrolortransactionMYCash/Utility_WASA";
-                    string urlparam = "service_type=" + "WASA_Enquiry" + "&payerMobileNo=" + Uri.EscapeDataString(PayerMBL) + "&billNo=" + Uri.EscapeDataString(CoustomerNo) + "&username=" + username + "&password=" + password +
+                    string urlparam = "service_type=" + "WASA_Enquiry" + "&payerMobileNo=" + Uri.EscapeDataString(PayerMBL) + "&billNo=" + Uri.EscapeDataString(CoustomerNo) + "&username=" + FormValue(username) + "&password=" + FormValue(password) +
                          "&format=json";
 
                     string s = urlParsing(url, urlparam);

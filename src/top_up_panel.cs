@@ -51,7 +51,7 @@ namespace Nortevo
                         dynamic rootObject = JsonConvert.DeserializeObject(result1);
 
                         // The reply is parsed as dynamic JSON; a body that is not JSON or lacks
-                        // status throws and lands in the catch, which leaves the button disabled.
+                        // status throws and lands in the catch, which enables the button again.
                         if (rootObject.status == 200)
                         {
                             status1 += Convert.ToString("Message: " + rootObject.message + "\r\n");
@@ -86,6 +86,7 @@ namespace Nortevo
                 this.Dispatcher.Invoke(new Action(() =>
                 {                
                     this.PanelLoading = false;                
+                    beximco_bill_paybutton.IsEnabled = true;
                     System.Windows.MessageBox.Show(ex.Message);
                 }));
             }
@@ -107,6 +108,7 @@ namespace Nortevo
 
         private void beximco_bill_paybutton_Click(object sender, RoutedEventArgs e)
         {
+            if (worker3.IsBusy) return;
             try
             {
                 // Checks run in order and stop at the first failure, focusing the offending box.
@@ -136,8 +138,7 @@ namespace Nortevo
                 {
                     beximco_bill_paybutton.IsEnabled = false;
                     this.PanelLoading = true;
-                    // Handlers are attached before the IsBusy check; if the worker is already
-                    // running, they stay attached and fire again on its completion.
+                    // worker3 is shared with WiMAX; a click while it is busy returns at the top.
                     worker3.DoWork += beximco_bill_pay_DoWork;
                     worker3.RunWorkerCompleted += beximco_bill_pay_RunWorkerCompleted;
                     if (!worker3.IsBusy)

@@ -36,9 +36,10 @@ namespace Nortevo
                     RadioButton conn_type1 = someStackPanel.FindName("rdr_prepaid" + i_i) as RadioButton;
                     TextBox amount1 = someStackPanel.FindName("amount" + i_i) as TextBox;
                     if(mssidn_number.Text != ""){
-                        mssidn_number2.Add(i_i.ToString(), mssidn_number);
-                        conn_type.Add(i_i.ToString(), conn_type1);
-                        amount.Add(i_i.ToString(), amount1);
+                        string row = (mssidn_number2.Count + 1).ToString();
+                        mssidn_number2.Add(row, mssidn_number);
+                        conn_type.Add(row, conn_type1);
+                        amount.Add(row, amount1);
                     }
                 }));
                 
@@ -109,6 +110,7 @@ namespace Nortevo
                         catch (Exception err)
                         {
                             MessageBox.Show("Error:" + err.Message.ToString());
+                            status = false;
                         }
                     }));
                 }
@@ -139,8 +141,8 @@ namespace Nortevo
                     {
                             if ((msisdn_number[i_i] != "" && txt_conn_type[i_i] != "" && txt_amount[i_i] != "") && (status == true))
                             {
-                                string url = "http://pos.example/default/api/topup.php";
-                                string postData = "iemi_no=" + username + "&msisdn=" + msisdn_number[i_i] + "&amount=" + txt_amount[i_i] + "&con_type=" + txt_conn_type[i_i] + "&pin_code=" + password;
+                                string url = "https://pos.example/default/api/topup.php";
+                                string postData = "iemi_no=" + FormValue(username) + "&msisdn=" + msisdn_number[i_i] + "&amount=" + txt_amount[i_i] + "&con_type=" + txt_conn_type[i_i] + "&pin_code=" + FormValue(password);
                                 string salesbackurl = urlParsing(url, postData);
                                 if (salesbackurl != "")
                                 {
