@@ -89,7 +89,7 @@ namespace Nortevo
                     username = txt_username.Text;
                     password = txt_password.Password;
                 }));
-                string webAddr = "http://203.0.113.10/topup/panel_authentication3.php";
+                string webAddr = "https://203.0.113.10/topup/panel_authentication3.php";
 
                 string postdata = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&processor_id=" + processor_id+ "&version="+Version;
                 string outputData = urlParsing(webAddr, postdata);
@@ -117,7 +117,7 @@ namespace Nortevo
                         switch (dr)
                         {
                             case MessageBoxResult.Yes:
-                                webAddr = "http://203.0.113.10/topup/panel_mac_update.php";
+                                webAddr = "https://203.0.113.10/topup/panel_mac_update.php";
                                 postdata = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&processor_id=" + processor_id;
                                 outputData = urlParsing(webAddr, postdata);
                                 if (outputData != "")
@@ -209,20 +209,16 @@ namespace Nortevo
 
 
             var charsData = System.Text.Encoding.UTF8.GetBytes(urlEncodedData);
-            var stream = httpWebRequest.GetRequestStream();
-            stream.Write(charsData, 0, charsData.Length);
+            using (var stream = httpWebRequest.GetRequestStream())
+                stream.Write(charsData, 0, charsData.Length);
 
-            var httpResponse = httpWebRequest.GetResponse();
-            var responseStream = httpResponse.GetResponseStream();         
-
-            StreamReader streamReader = new StreamReader(responseStream);
-
-            string urlData = streamReader.ReadToEnd();
-
-            responseStream.Dispose();
-            streamReader.Dispose();
-
-            return urlData;
+            using (var httpResponse = httpWebRequest.GetResponse())
+            using (var responseStream = httpResponse.GetResponseStream())
+            using (StreamReader streamReader = new StreamReader(responseStream))
+            {
+                string urlData = streamReader.ReadToEnd();
+                return urlData;
+            }
         }
         private void image1_ImageFailed(object sender, ExceptionRoutedEventArgs e)
         {

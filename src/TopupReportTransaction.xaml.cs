@@ -18,8 +18,8 @@ namespace Nortevo
     public partial class TopupReportTransaction : Window
     {
         /// <summary>
-        /// Filters stay as strings and are sent to the server as given, so an unset filter goes out
-        /// as an empty field.
+        /// Filters stay as strings and are sent to the server form-encoded, so an unset filter goes
+        /// out as an empty field.
         /// </summary>
         string opId = "";
         string conne_type = "";
@@ -69,8 +69,17 @@ namespace Nortevo
             string url = "http://localhost/Lorvevel-2/topupbl/selvenex_topup_report.php";
             // The server expects these parameter names: the username goes in "name" and the
             // password in "number".
-            string postdata = "name=" + username + "&number=" + password + "&operator_id=" + opId + "&contype=" + conne_type + "&msisdn=" + phone_no + "&status_code=" + status + "&date_from=" + date_form + "&date_to=" + date_to + "&amount_from=" + amount_min + "&amount_to=" + amount_max;
-            string result = urlParsing(url, postdata);
+            string postdata = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&operator_id=" + Uri.EscapeDataString(opId) + "&contype=" + Uri.EscapeDataString(conne_type) + "&msisdn=" + Uri.EscapeDataString(phone_no) + "&status_code=" + Uri.EscapeDataString(status) + "&date_from=" + Uri.EscapeDataString(date_form) + "&date_to=" + Uri.EscapeDataString(date_to) + "&amount_from=" + Uri.EscapeDataString(amount_min) + "&amount_to=" + Uri.EscapeDataString(amount_max);
+            string result;
+            try
+            {
+                result = urlParsing(url, postdata);
+            }
+            catch (WebException ex)
+            {
+                MessageBox.Show(ex.Message);
+                return;
+            }
 
             if (result != "")
             {
@@ -140,16 +149,15 @@ namespace Nortevo
 
             string URIPostData = postdata;
             byte[] formData = System.Text.UTF8Encoding.UTF8.GetBytes(URIPostData);
-            System.IO.Stream requestStream = req.GetRequestStream();
-            requestStream.Write(formData, 0, formData.Length);
-            WebResponse resp = req.GetResponse();
-            Stream responseStream = resp.GetResponseStream();
-            StreamReader sr = new StreamReader(responseStream);
-            string sresult = sr.ReadToEnd();
-
-            responseStream.Dispose();
-            sr.Dispose();
-            return sresult;
+            using (System.IO.Stream requestStream = req.GetRequestStream())
+                requestStream.Write(formData, 0, formData.Length);
+            using (WebResponse resp = req.GetResponse())
+            using (Stream responseStream = resp.GetResponseStream())
+            using (StreamReader sr = new StreamReader(responseStream))
+            {
+                string sresult = sr.ReadToEnd();
+                return sresult;
+            }
         }
     }
 }

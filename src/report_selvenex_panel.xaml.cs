@@ -53,6 +53,7 @@ namespace Nortevo
             DateTo.SelectedDate = DateTime.Today;
             trainDateFrom.SelectedDate = DateTime.Today;
             trainDateTo.SelectedDate = DateTime.Today;
+            trainDateform = trainDateto = DateTime.Today.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
             this.DataContext = this;
             username = user_name;
             password = pass_word;
@@ -156,8 +157,8 @@ namespace Nortevo
                     PanelLoading = true;
                     btn_statement.IsEnabled = false;
                 }));
-                string url = "http://203.0.113.10/Selvenex/selvenex_statement.php";
-                string postData = "name=" + username + "&number=" + password + "&date_from=" + date_from + "&date_to=" + date_to;
+                string url = "https://203.0.113.10/Selvenex/selvenex_statement.php";
+                string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&date_from=" + Uri.EscapeDataString(date_from) + "&date_to=" + Uri.EscapeDataString(date_to);
                 string response = urlParsing(url, postData);
                 if (response != "")
                 {
@@ -244,8 +245,8 @@ namespace Nortevo
                 {
                     PanelLoading = true;
                 }));
-                string url = "http://203.0.113.10/Selvenex/selvenex_status_list.php";
-                string postData = "name=" + username + "&number=" + password + "&transaction=qubee";
+                string url = "https://203.0.113.10/Selvenex/selvenex_status_list.php";
+                string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&transaction=qubee";
                 string response = urlParsing(url, postData);
                 if (response != "")
                 {
@@ -337,8 +338,8 @@ namespace Nortevo
                         status = cmb_status_qubee.Text.ToString();
                     phone_no = txt_acc_no.Text;
                 }));
-                string url = "http://203.0.113.10/Selvenex/selvenex_qubee_report.php";
-                string postData = "name=" + username + "&number=" + password + "&operator_id=" + opId + "&contype=" + conne_type + "&msisdn=" + phone_no + "&status_code=" + status + "&date_from=" + date_form + "&date_to=" + date_to + "&amount_from=" + amount_min + "&amount_to=" + amount_max;
+                string url = "https://203.0.113.10/Selvenex/selvenex_qubee_report.php";
+                string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&operator_id=" + Uri.EscapeDataString(opId) + "&contype=" + Uri.EscapeDataString(conne_type) + "&msisdn=" + Uri.EscapeDataString(phone_no) + "&status_code=" + Uri.EscapeDataString(status) + "&date_from=" + Uri.EscapeDataString(date_form) + "&date_to=" + Uri.EscapeDataString(date_to) + "&amount_from=" + Uri.EscapeDataString(amount_min) + "&amount_to=" + Uri.EscapeDataString(amount_max);
                 string response = urlParsing(url, postData);
                 if (response != "")
                 {
@@ -428,8 +429,8 @@ namespace Nortevo
                 {
                     PanelLoading = true;
                 }));
-                string operatorUrl = "http://203.0.113.10/Selvenex/selvenex_topup_operator_list.php";
-                string operatorPostData = "name=" + username + "&number=" + password + "&transaction=topup";
+                string operatorUrl = "https://203.0.113.10/Selvenex/selvenex_topup_operator_list.php";
+                string operatorPostData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&transaction=topup";
                 string operatorResponse = urlParsing(operatorUrl, operatorPostData);
                 if (operatorResponse != "")
                 {
@@ -457,8 +458,8 @@ namespace Nortevo
                         }
                     }
                 }
-                string statusUrl = "http://203.0.113.10/Selvenex/selvenex_status_list.php";
-                string statusPostData = "name=" + username + "&number=" + password + "&transaction=topup";
+                string statusUrl = "https://203.0.113.10/Selvenex/selvenex_status_list.php";
+                string statusPostData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&transaction=topup";
                 string statusResponse = urlParsing(statusUrl, statusPostData);
                 if (statusResponse != "")
                 {
@@ -547,8 +548,8 @@ namespace Nortevo
                         status = cmb_status.Text.ToString();
                     phone_no = txt_phone_no.Text;
                 }));
-                string url = "http://203.0.113.10/Selvenex/selvenex_topup_report.php";
-                string postData = "name=" + username + "&number=" + password + "&operator_id=" + opId + "&contype=" + conne_type + "&msisdn=" + phone_no + "&status_code=" + status + "&date_from=" + date_form + "&date_to=" + date_to + "&amount_from=" + amount_min + "&amount_to=" + amount_max;
+                string url = "https://203.0.113.10/Selvenex/selvenex_topup_report.php";
+                string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&operator_id=" + Uri.EscapeDataString(opId) + "&contype=" + Uri.EscapeDataString(conne_type) + "&msisdn=" + Uri.EscapeDataString(phone_no) + "&status_code=" + Uri.EscapeDataString(status) + "&date_from=" + Uri.EscapeDataString(date_form) + "&date_to=" + Uri.EscapeDataString(date_to) + "&amount_from=" + Uri.EscapeDataString(amount_min) + "&amount_to=" + Uri.EscapeDataString(amount_max);
                 string response = urlParsing(url, postData);
                 if (response != "")
                 {
@@ -644,8 +645,8 @@ namespace Nortevo
                     new_pass = txt_new_pass.Password;
                     confirm_pass = txt_confirm_pass.Password;
                 }));
-                string url = "http://203.0.113.10/Selvenex/selvenex_change_password.php";
-                string postData = "name=" + username + "&number=" + old_pass + "&newPassword=" + new_pass;
+                string url = "https://203.0.113.10/Selvenex/selvenex_change_password.php";
+                string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(old_pass) + "&newPassword=" + Uri.EscapeDataString(new_pass);
                 string response = urlParsing(url, postData);
                 if (response != "")
                 {
@@ -662,6 +663,14 @@ namespace Nortevo
                         txt_old_pass.Password = "";
                         txt_new_pass.Password = "";
                         txt_confirm_pass.Password = "";
+                    }));
+                }
+                else
+                {
+                    this.Dispatcher.Invoke(new Action(delegate ()
+                    {
+                        btn_update_pass.IsEnabled = true;
+                        PanelLoading = false;
                     }));
                 }
             }
@@ -709,8 +718,8 @@ namespace Nortevo
                         status = cmb_polly_status.Text.ToString();
                     bill_no_no = polly_bill_no.Text;
                 }));
-                string url = "http://203.0.113.10/api/polli/polly_trx_report.php";
-                string postData = "name=" + username + "&number=" + password + "&retailer_id=" + id + "&bill_no=" + bill_no_no + "&status_code=" + status + "&date_from=" + date_form + "&date_to=" + date_to + "&amount_from=" + Amount_min + "&amount_to=" + Amount_max;
+                string url = "https://203.0.113.10/api/polli/polly_trx_report.php";
+                string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&retailer_id=" + Uri.EscapeDataString(id) + "&bill_no=" + Uri.EscapeDataString(bill_no_no) + "&status_code=" + Uri.EscapeDataString(status) + "&date_from=" + Uri.EscapeDataString(date_form) + "&date_to=" + Uri.EscapeDataString(date_to) + "&amount_from=" + Uri.EscapeDataString(Amount_min) + "&amount_to=" + Uri.EscapeDataString(Amount_max);
                 string response = urlParsing(url, postData);
                 if (response != "")
                 {
@@ -782,15 +791,15 @@ namespace Nortevo
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
             byte[] bytes = Encoding.UTF8.GetBytes(postdata);
-            Stream requestStream = request.GetRequestStream();
-            requestStream.Write(bytes, 0, bytes.Length);
-            WebResponse response = request.GetResponse();
-            Stream responseStream = response.GetResponseStream();
-            StreamReader reader = new StreamReader(responseStream);
-            string result = reader.ReadToEnd();
-            responseStream.Dispose();
-            reader.Dispose();
-            return result;
+            using (Stream requestStream = request.GetRequestStream())
+                requestStream.Write(bytes, 0, bytes.Length);
+            using (WebResponse response = request.GetResponse())
+            using (Stream responseStream = response.GetResponseStream())
+            using (StreamReader reader = new StreamReader(responseStream))
+            {
+                string result = reader.ReadToEnd();
+                return result;
+            }
         }
 
         private void btn_search_trx_Click(object sender, RoutedEventArgs e)
@@ -915,7 +924,7 @@ namespace Nortevo
                 }));
                 if (form != "" && to != "" && type != "")
                 {
-                    string url = "http://api.service.example/Decktop/dpdc_desco_transaction?dateForm=" + form + "&dateTo=" + to + "&type=" + type + "&username=" + username + "&password=" + password;
+                    string url = "https://api.service.example/Decktop/dpdc_desco_transaction?dateForm=" + Uri.EscapeDataString(form) + "&dateTo=" + Uri.EscapeDataString(to) + "&type=" + Uri.EscapeDataString(type) + "&username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password);
                     string postData = "";
                     string response = urlParsing(url, postData);
                     if (response != "")
@@ -1016,7 +1025,7 @@ namespace Nortevo
                 }));
                 if (form != "" && to != "")
                 {
-                    string url = "http://api.service.example/Decktop/beximco_transaction?dateForm=" + form + "&dateTo=" + to + "&status=" + status2 + "&accountNo=" + accountNo + "&username=" + username + "&password=" + password;
+                    string url = "https://api.service.example/Decktop/beximco_transaction?dateForm=" + Uri.EscapeDataString(form) + "&dateTo=" + Uri.EscapeDataString(to) + "&status=" + Uri.EscapeDataString(status2) + "&accountNo=" + Uri.EscapeDataString(accountNo) + "&username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password);
                     string postData = "";
                     string response = urlParsing(url, postData);
                     if (response != "")
@@ -1304,7 +1313,7 @@ namespace Nortevo
                     {
                         statuscode = "";
                     }
-                    string url = "http://api.service.example/Decktop/train_transaction?dateForm=" + trainDateform + "&dateTo=" + trainDateto + "&username=" + username + "&password=" + password + "&status=" + statuscode;
+                    string url = "https://api.service.example/Decktop/train_transaction?dateForm=" + Uri.EscapeDataString(trainDateform) + "&dateTo=" + Uri.EscapeDataString(trainDateto) + "&username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password) + "&status=" + Uri.EscapeDataString(statuscode);
                     string postData = "";
                     string response = urlParsing(url, postData);
                     if (response != "")
