@@ -279,7 +279,7 @@ namespace Nortevo
             
             if (instype != 3)
             {
-                amount = installmentamount.Text.ToString();
+                amount = installmentamount.SelectedIndex > 0 ? installmentamount.Text.ToString() : "";
                 if (amount == "")
                 {
                     MessageBox.Show("Amount can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
@@ -336,7 +336,7 @@ namespace Nortevo
         private void DataPost_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             DataPost.DoWork -= new DoWorkEventHandler(datapostapicall);
-            DataPost.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(datapostwork);
+            DataPost.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(DataPost_RunWorkerCompleted);
             DataPost.WorkerSupportsCancellation = true;
             DataPost.CancelAsync();
             DataPost.Dispose();
@@ -387,15 +387,15 @@ namespace Nortevo
             webRequest.ContentType = "application/x-www-form-urlencoded";
             string parsedContent = postdata;
             byte[] postByteArray = Encoding.UTF8.GetBytes(parsedContent);
-            Stream postStream = webRequest.GetRequestStream();
-            postStream.Write(postByteArray, 0, postByteArray.Length);
-            WebResponse webresponse = webRequest.GetResponse();
-            Stream answer = webresponse.GetResponseStream();
-            StreamReader _answer = new StreamReader(answer);
-            String postjsonURLResult = _answer.ReadToEnd();
-            answer.Dispose();
-            _answer.Dispose();
-            return postjsonURLResult;
+            using (Stream postStream = webRequest.GetRequestStream())
+                postStream.Write(postByteArray, 0, postByteArray.Length);
+            using (WebResponse webresponse = webRequest.GetResponse())
+            using (Stream answer = webresponse.GetResponseStream())
+            using (StreamReader _answer = new StreamReader(answer))
+            {
+                String postjsonURLResult = _answer.ReadToEnd();
+                return postjsonURLResult;
+            }
         }
 
 

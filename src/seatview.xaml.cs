@@ -98,17 +98,16 @@ namespace Nortevo
             string postData = postdata;
 
             byte[] data = Encoding.UTF8.GetBytes(postData);
-            System.IO.Stream stream = request.GetRequestStream();
-            stream.Write(data, 0, data.Length);
+            using (System.IO.Stream stream = request.GetRequestStream())
+                stream.Write(data, 0, data.Length);
 
-            WebResponse response = request.GetResponse();
-            System.IO.Stream dataStream = response.GetResponseStream();
-
-            var reader = new StreamReader(dataStream);
-            string urlResponse = reader.ReadToEnd();
-            dataStream.Dispose();
-            reader.Dispose();
-            return urlResponse;
+            using (WebResponse response = request.GetResponse())
+            using (System.IO.Stream dataStream = response.GetResponseStream())
+            using (var reader = new StreamReader(dataStream))
+            {
+                string urlResponse = reader.ReadToEnd();
+                return urlResponse;
+            }
         }
 
         #region Changed Panel Properties
@@ -328,7 +327,7 @@ namespace Nortevo
         private void BoardingPoint_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             this.BoardingPoint.DoWork -= this.BoardingPointapicall;
-            this.BoardingPoint.RunWorkerCompleted -= this.BoardingPointwork;
+            this.BoardingPoint.RunWorkerCompleted -= this.BoardingPoint_RunWorkerCompleted;
             BoardingPoint.WorkerSupportsCancellation = true;
             BoardingPoint.CancelAsync();
             BoardingPoint.Dispose();
@@ -564,7 +563,7 @@ private void button1_Click(object sender, RoutedEventArgs e)
         private void temprequest_RunWorkerCompleted(object sender, System.EventArgs e)
         {
             this.temprequest.DoWork -= this.temprequestDoWork;
-            this.temprequest.RunWorkerCompleted -= this.temprequestfunction;
+            this.temprequest.RunWorkerCompleted -= this.temprequest_RunWorkerCompleted;
             temprequest.WorkerSupportsCancellation = true;
             temprequest.CancelAsync();
             temprequest.Dispose();
@@ -580,13 +579,13 @@ private void button1_Click(object sender, RoutedEventArgs e)
             {
                 this.Dispatcher.Invoke(new Action(() =>
                 {
-                    bordingid = bording.Text.ToString();
+                    bordingid = Convert.ToString(bording.SelectedValue);
                     name = textBox1.Text;
                     mobilenumber = textBox2.Text;
                     PanelLoading = true;
                 }));
 
-                string urlstring = "http://203.0.113.10/bus_bd/bus.php?imei=" + appusername + "&pin=" + userpassword + "&mode=temporaryseats&option_id=" + optionid + "&seatid=" + seatid + "&seat_no=" + seadname + "&no_of_seat=" + x + "&boardingpointsid=" + bordingid + "&securityKey=" + bussky + "&name=" + name + "&mobilenumber=" + mobilenumber + "&seatfare=" + seatfairurl;
+                string urlstring = "https://203.0.113.10/bus_bd/bus.php?imei=" + appusername + "&pin=" + userpassword + "&mode=temporaryseats&option_id=" + optionid + "&seatid=" + seatid + "&seat_no=" + seadname + "&no_of_seat=" + x + "&boardingpointsid=" + Uri.EscapeDataString(bordingid) + "&securityKey=" + bussky + "&name=" + Uri.EscapeDataString(name) + "&mobilenumber=" + Uri.EscapeDataString(mobilenumber) + "&seatfare=" + seatfairurl;
                 string postdata = "";
                 string urlOutput2 = urlParsing(urlstring, postdata);  //set data to urlOutput data
 
@@ -689,6 +688,13 @@ private void button1_Click(object sender, RoutedEventArgs e)
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     PanelLoading = false;
+                    listBoxZone.IsEnabled = true;
+                    listBoxZone2.IsEnabled = true;
+                    listBoxZone3.IsEnabled = true;
+                    bording.IsEnabled = true;
+                    textBox1.IsEnabled = true;
+                    textBox2.IsEnabled = true;
+                    button1.IsEnabled = true;
                 }));
                 System.Windows.MessageBox.Show(ed.Message.ToString());
             }

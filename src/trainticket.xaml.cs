@@ -198,15 +198,15 @@ namespace Nortevo
             request.ContentType = "application/x-www-form-urlencoded";
             var data = postdata;
             var bytes = Encoding.UTF8.GetBytes(data);
-            var newStream = request.GetRequestStream();
-            newStream.Write(bytes, 0, bytes.Length);
-            var response = request.GetResponse();
-            var responseStream = response.GetResponseStream();
-            var reader = new StreamReader(responseStream);
-            string decode = reader.ReadToEnd();
-            responseStream.Dispose();
-            reader.Dispose();
-            return decode;
+            using (var newStream = request.GetRequestStream())
+                newStream.Write(bytes, 0, bytes.Length);
+            using (var response = request.GetResponse())
+            using (var responseStream = response.GetResponseStream())
+            using (var reader = new StreamReader(responseStream))
+            {
+                string decode = reader.ReadToEnd();
+                return decode;
+            }
         }
 
 
@@ -255,7 +255,7 @@ namespace Nortevo
             // Detaches this step's handlers so they do not run again on the next step's
             // RunWorkerAsync.
             this.trainTicketBackGround.DoWork -= new System.ComponentModel.DoWorkEventHandler(this.train_ticket_DoWork);
-            this.trainTicketBackGround.RunWorkerCompleted -= new System.ComponentModel.RunWorkerCompletedEventHandler(this.train_ticket_source);
+            this.trainTicketBackGround.RunWorkerCompleted -= new System.ComponentModel.RunWorkerCompletedEventHandler(this.train_ticket_source_RunWorkerCompleted);
             this.trainTicketBackGround.WorkerSupportsCancellation = true;
             this.trainTicketBackGround.CancelAsync();
             this.trainTicketBackGround.Dispose();
@@ -351,6 +351,7 @@ namespace Nortevo
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     this.PanelLoading = false;
+                    trainticketBox.IsEnabled = true;
                 }));
                 MessageBox.Show(error.Message.ToString());
             }
@@ -807,9 +808,11 @@ namespace Nortevo
             if (trainTicketpassengerName != "--Select--" && trainTicketpassengerName != "")
             {
 
-                passengerAge += passengerAgeTextBox.Text.ToString();
+                // KeyDown runs before the key lands, so an age still being typed has fewer than two
+                // digits here; only a longer one resets the later steps.
+                passengerAge = passengerAgeTextBox.Text.ToString();
                 int totalValues = passengerAge.Count();
-                if (passengerAge.Length == 2)
+                if (passengerAge.Length <= 2)
                 {
                 }
                 else
@@ -1193,6 +1196,8 @@ namespace Nortevo
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     this.PanelLoading = false;
+                    trainticketBox.IsEnabled = true;
+                    train_submite.Visibility = Visibility.Visible;
                 }));
                 MessageBox.Show(error.Message.ToString());
             }
@@ -1312,6 +1317,7 @@ namespace Nortevo
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     this.PanelLoading = false;
+                    trainticketBox.IsEnabled = true;
                 }));
                 MessageBox.Show(error.Message.ToString());
             }
