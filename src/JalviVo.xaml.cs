@@ -352,7 +352,7 @@ namespace Nortevo
                             + "&insType=" + instype + "&gender=" + Uri.EscapeDataString(gender) + "&age=" + Uri.EscapeDataString(age) + "&phone=" + Uri.EscapeDataString(phonenumber) + "&address=" + Uri.EscapeDataString(url_address.Replace('+', ' ')) + "&amount=" + Uri.EscapeDataString(amount)
                             + "&beneficiary=" + Uri.EscapeDataString(ben_Name) + "";
                 string post_Data = "";
-                string datalist = urlParsing(url, post_Data);
+                string datalist = PostForm(url, post_Data);
                 if (datalist != "")
                 {
                     string[] dataspit = datalist.Split(new string[] { "@" }, StringSplitOptions.None);
@@ -379,7 +379,7 @@ namespace Nortevo
         }
         #endregion
 
-        public string urlParsing(string url, string postdata)
+        public string PostForm(string url, string postdata)
         {
             string POSTURL = url;
             HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(POSTURL);

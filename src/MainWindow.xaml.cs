@@ -22,7 +22,7 @@ namespace Nortevo
         bool _panelLoading;
         private string _panelMainMessage = "Processing ,Please Wait .....";
         private string _panelSubMessage = "";
-        BackgroundWorker worker = new BackgroundWorker();
+        BackgroundWorker loginWorker = new BackgroundWorker();
         public string title = "PelroLor Desktop";
         public string Version = "1.0.0.3";
         public MainWindow()
@@ -33,7 +33,7 @@ namespace Nortevo
             this.DataContext = this;
             txt_username.Focus();
         }
-        private void worker_DoWork(object sender, DoWorkEventArgs e)
+        private void login_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -92,7 +92,7 @@ namespace Nortevo
                 string webAddr = "https://203.0.113.10/topup/panel_authentication3.php";
 
                 string postdata = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&processor_id=" + processor_id+ "&version="+Version;
-                string outputData = urlParsing(webAddr, postdata);
+                string outputData = PostForm(webAddr, postdata);
 
                 if (outputData != "")
                 {
@@ -119,7 +119,7 @@ namespace Nortevo
                             case MessageBoxResult.Yes:
                                 webAddr = "https://203.0.113.10/topup/panel_mac_update.php";
                                 postdata = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&processor_id=" + processor_id;
-                                outputData = urlParsing(webAddr, postdata);
+                                outputData = PostForm(webAddr, postdata);
                                 if (outputData != "")
                                 {
                                     string[] macUpdateurlOutputArray = outputData.Split('@');
@@ -185,19 +185,19 @@ namespace Nortevo
                 }));
             }
         }
-        private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
-        { worker.DoWork -= new DoWorkEventHandler(worker_DoWork);
-            worker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
+        private void login_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        { loginWorker.DoWork -= new DoWorkEventHandler(login_DoWork);
+            loginWorker.RunWorkerCompleted -= new RunWorkerCompletedEventHandler(login_RunWorkerCompleted);
 
         }
         private void btn_login_Click(object sender, RoutedEventArgs e)
         {
-            worker.DoWork += new DoWorkEventHandler(worker_DoWork);
-            worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
-            if (worker.IsBusy != true) { worker.RunWorkerAsync(); }
+            loginWorker.DoWork += new DoWorkEventHandler(login_DoWork);
+            loginWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(login_RunWorkerCompleted);
+            if (loginWorker.IsBusy != true) { loginWorker.RunWorkerAsync(); }
 
         }
-        public string urlParsing(string url, string postdata)
+        public string PostForm(string url, string postdata)
         {
             string webAddr = url;
 

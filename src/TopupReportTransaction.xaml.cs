@@ -73,7 +73,7 @@ namespace Nortevo
             string result;
             try
             {
-                result = urlParsing(url, postdata);
+                result = PostForm(url, postdata);
             }
             catch (WebException ex)
             {
@@ -138,7 +138,7 @@ namespace Nortevo
         /// Posts postdata as a UTF-8 form body and returns the whole reply as text. Network and
         /// HTTP errors throw WebException to the caller.
         /// </summary>
-        public string urlParsing(string url, string postdata)
+        public string PostForm(string url, string postdata)
         {
             string URIs = url;
 

@@ -22,12 +22,12 @@ namespace Nortevo
         private string password = "";
         private string id = "";
         private string retailer_code = "";
-        private readonly BackgroundWorker worker = new BackgroundWorker();
-        private readonly BackgroundWorker worker2 = new BackgroundWorker();
-        private readonly BackgroundWorker worker3 = new BackgroundWorker();
-        private readonly BackgroundWorker worker4 = new BackgroundWorker();
-        private readonly BackgroundWorker worker5 = new BackgroundWorker();
-        private readonly BackgroundWorker worker6 = new BackgroundWorker();
+        private readonly BackgroundWorker statementWorker = new BackgroundWorker();
+        private readonly BackgroundWorker qubeeListsWorker = new BackgroundWorker();
+        private readonly BackgroundWorker searchWorker = new BackgroundWorker();
+        private readonly BackgroundWorker topUpListsWorker = new BackgroundWorker();
+        private readonly BackgroundWorker topUpReportWorker = new BackgroundWorker();
+        private readonly BackgroundWorker passwordWorker = new BackgroundWorker();
         private readonly BackgroundWorker pollyreport = new BackgroundWorker();
         public string trainDateto = "";
         public string trainDateform = "";
@@ -145,7 +145,7 @@ namespace Nortevo
             }
         }
 
-        private void worker_DoWork(object sender, DoWorkEventArgs e)
+        private void statement_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -159,7 +159,7 @@ namespace Nortevo
                 }));
                 string url = "https://203.0.113.10/Selvenex/selvenex_statement.php";
                 string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&date_from=" + Uri.EscapeDataString(date_from) + "&date_to=" + Uri.EscapeDataString(date_to);
-                string response = urlParsing(url, postData);
+                string response = PostForm(url, postData);
                 if (response != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(response);
@@ -227,17 +227,17 @@ namespace Nortevo
             }
         }
 
-        private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void statement_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker.DoWork -= worker_DoWork;
-            worker.RunWorkerCompleted -= worker_RunWorkerCompleted;
-            worker.WorkerSupportsCancellation = true;
-            worker.CancelAsync();
-            worker.Dispose();
+            statementWorker.DoWork -= statement_DoWork;
+            statementWorker.RunWorkerCompleted -= statement_RunWorkerCompleted;
+            statementWorker.WorkerSupportsCancellation = true;
+            statementWorker.CancelAsync();
+            statementWorker.Dispose();
             GC.Collect();
         }
 
-        private void worker2_DoWork(object sender, DoWorkEventArgs e)
+        private void qubeeLists_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -247,7 +247,7 @@ namespace Nortevo
                 }));
                 string url = "https://203.0.113.10/Selvenex/selvenex_status_list.php";
                 string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&transaction=qubee";
-                string response = urlParsing(url, postData);
+                string response = PostForm(url, postData);
                 if (response != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(response);
@@ -297,17 +297,17 @@ namespace Nortevo
             }
         }
 
-        private void worker2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void qubeeLists_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker2.DoWork -= worker2_DoWork;
-            worker2.RunWorkerCompleted -= worker2_RunWorkerCompleted;
-            worker2.WorkerSupportsCancellation = true;
-            worker2.CancelAsync();
-            worker2.Dispose();
+            qubeeListsWorker.DoWork -= qubeeLists_DoWork;
+            qubeeListsWorker.RunWorkerCompleted -= qubeeLists_RunWorkerCompleted;
+            qubeeListsWorker.WorkerSupportsCancellation = true;
+            qubeeListsWorker.CancelAsync();
+            qubeeListsWorker.Dispose();
             GC.Collect();
         }
 
-        private void worker3_DoWork(object sender, DoWorkEventArgs e)
+        private void qubeeReport_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -340,7 +340,7 @@ namespace Nortevo
                 }));
                 string url = "https://203.0.113.10/Selvenex/selvenex_qubee_report.php";
                 string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&operator_id=" + Uri.EscapeDataString(opId) + "&contype=" + Uri.EscapeDataString(conne_type) + "&msisdn=" + Uri.EscapeDataString(phone_no) + "&status_code=" + Uri.EscapeDataString(status) + "&date_from=" + Uri.EscapeDataString(date_form) + "&date_to=" + Uri.EscapeDataString(date_to) + "&amount_from=" + Uri.EscapeDataString(amount_min) + "&amount_to=" + Uri.EscapeDataString(amount_max);
-                string response = urlParsing(url, postData);
+                string response = PostForm(url, postData);
                 if (response != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(response);
@@ -411,17 +411,17 @@ namespace Nortevo
             }
         }
 
-        private void worker3_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void qubeeReport_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker3.DoWork -= worker3_DoWork;
-            worker3.RunWorkerCompleted -= worker3_RunWorkerCompleted;
-            worker3.WorkerSupportsCancellation = true;
-            worker3.CancelAsync();
-            worker3.Dispose();
+            searchWorker.DoWork -= qubeeReport_DoWork;
+            searchWorker.RunWorkerCompleted -= qubeeReport_RunWorkerCompleted;
+            searchWorker.WorkerSupportsCancellation = true;
+            searchWorker.CancelAsync();
+            searchWorker.Dispose();
             GC.Collect();
         }
 
-        private void worker4_DoWork(object sender, DoWorkEventArgs e)
+        private void topUpLists_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -431,7 +431,7 @@ namespace Nortevo
                 }));
                 string operatorUrl = "https://203.0.113.10/Selvenex/selvenex_topup_operator_list.php";
                 string operatorPostData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&transaction=topup";
-                string operatorResponse = urlParsing(operatorUrl, operatorPostData);
+                string operatorResponse = PostForm(operatorUrl, operatorPostData);
                 if (operatorResponse != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(operatorResponse);
@@ -460,7 +460,7 @@ namespace Nortevo
                 }
                 string statusUrl = "https://203.0.113.10/Selvenex/selvenex_status_list.php";
                 string statusPostData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&transaction=topup";
-                string statusResponse = urlParsing(statusUrl, statusPostData);
+                string statusResponse = PostForm(statusUrl, statusPostData);
                 if (statusResponse != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(statusResponse);
@@ -507,17 +507,17 @@ namespace Nortevo
             }
         }
 
-        private void worker4_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void topUpLists_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker4.DoWork -= worker4_DoWork;
-            worker4.RunWorkerCompleted -= worker4_RunWorkerCompleted;
-            worker4.WorkerSupportsCancellation = true;
-            worker4.CancelAsync();
-            worker4.Dispose();
+            topUpListsWorker.DoWork -= topUpLists_DoWork;
+            topUpListsWorker.RunWorkerCompleted -= topUpLists_RunWorkerCompleted;
+            topUpListsWorker.WorkerSupportsCancellation = true;
+            topUpListsWorker.CancelAsync();
+            topUpListsWorker.Dispose();
             GC.Collect();
         }
 
-        private void worker5_DoWork(object sender, DoWorkEventArgs e)
+        private void topUpReport_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -550,7 +550,7 @@ namespace Nortevo
                 }));
                 string url = "https://203.0.113.10/Selvenex/selvenex_topup_report.php";
                 string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&operator_id=" + Uri.EscapeDataString(opId) + "&contype=" + Uri.EscapeDataString(conne_type) + "&msisdn=" + Uri.EscapeDataString(phone_no) + "&status_code=" + Uri.EscapeDataString(status) + "&date_from=" + Uri.EscapeDataString(date_form) + "&date_to=" + Uri.EscapeDataString(date_to) + "&amount_from=" + Uri.EscapeDataString(amount_min) + "&amount_to=" + Uri.EscapeDataString(amount_max);
-                string response = urlParsing(url, postData);
+                string response = PostForm(url, postData);
                 if (response != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(response);
@@ -596,7 +596,7 @@ namespace Nortevo
                             PanelLoading = false;
                             btn_search_trx.IsEnabled = true;
                             MessageBox.Show("No Transaction Found!!");
-                            worker5.WorkerSupportsCancellation = true;
+                            topUpReportWorker.WorkerSupportsCancellation = true;
                         }));
                     }
                 }
@@ -608,7 +608,7 @@ namespace Nortevo
                         TopupReportViewer.Reset();
                         btn_search_trx.IsEnabled = true;
                         MessageBox.Show("No Transaction Found!!");
-                        worker5.WorkerSupportsCancellation = true;
+                        topUpReportWorker.WorkerSupportsCancellation = true;
                     }));
                 }
             }
@@ -624,17 +624,17 @@ namespace Nortevo
             }
         }
 
-        private void worker5_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void topUpReport_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker5.DoWork -= worker5_DoWork;
-            worker5.RunWorkerCompleted -= worker5_RunWorkerCompleted;
-            worker5.WorkerSupportsCancellation = true;
-            worker5.CancelAsync();
-            worker5.Dispose();
+            topUpReportWorker.DoWork -= topUpReport_DoWork;
+            topUpReportWorker.RunWorkerCompleted -= topUpReport_RunWorkerCompleted;
+            topUpReportWorker.WorkerSupportsCancellation = true;
+            topUpReportWorker.CancelAsync();
+            topUpReportWorker.Dispose();
             GC.Collect();
         }
 
-        private void worker6_DoWork(object sender, DoWorkEventArgs e)
+        private void changePassword_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -647,7 +647,7 @@ namespace Nortevo
                 }));
                 string url = "https://203.0.113.10/Selvenex/selvenex_change_password.php";
                 string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(old_pass) + "&newPassword=" + Uri.EscapeDataString(new_pass);
-                string response = urlParsing(url, postData);
+                string response = PostForm(url, postData);
                 if (response != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(response);
@@ -685,13 +685,13 @@ namespace Nortevo
             }
         }
 
-        private void worker6_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void changePassword_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker6.DoWork -= worker6_DoWork;
-            worker6.RunWorkerCompleted -= worker6_RunWorkerCompleted;
-            worker6.WorkerSupportsCancellation = true;
-            worker6.CancelAsync();
-            worker6.Dispose();
+            passwordWorker.DoWork -= changePassword_DoWork;
+            passwordWorker.RunWorkerCompleted -= changePassword_RunWorkerCompleted;
+            passwordWorker.WorkerSupportsCancellation = true;
+            passwordWorker.CancelAsync();
+            passwordWorker.Dispose();
             GC.Collect();
         }
 
@@ -720,7 +720,7 @@ namespace Nortevo
                 }));
                 string url = "https://203.0.113.10/api/polli/polly_trx_report.php";
                 string postData = "name=" + Uri.EscapeDataString(username) + "&number=" + Uri.EscapeDataString(password) + "&retailer_id=" + Uri.EscapeDataString(id) + "&bill_no=" + Uri.EscapeDataString(bill_no_no) + "&status_code=" + Uri.EscapeDataString(status) + "&date_from=" + Uri.EscapeDataString(date_form) + "&date_to=" + Uri.EscapeDataString(date_to) + "&amount_from=" + Uri.EscapeDataString(Amount_min) + "&amount_to=" + Uri.EscapeDataString(Amount_max);
-                string response = urlParsing(url, postData);
+                string response = PostForm(url, postData);
                 if (response != "")
                 {
                     dynamic result = JsonConvert.DeserializeObject(response);
@@ -785,7 +785,7 @@ namespace Nortevo
             GC.Collect();
         }
 
-        public string urlParsing(string url, string postdata)
+        public string PostForm(string url, string postdata)
         {
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = "POST";
@@ -804,10 +804,10 @@ namespace Nortevo
 
         private void btn_search_trx_Click(object sender, RoutedEventArgs e)
         {
-            worker5.DoWork += worker5_DoWork;
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            if (!worker5.IsBusy)
-                worker5.RunWorkerAsync();
+            topUpReportWorker.DoWork += topUpReport_DoWork;
+            topUpReportWorker.RunWorkerCompleted += topUpReport_RunWorkerCompleted;
+            if (!topUpReportWorker.IsBusy)
+                topUpReportWorker.RunWorkerAsync();
         }
 
         private void btn_update_pass_Click(object sender, RoutedEventArgs e)
@@ -836,46 +836,46 @@ namespace Nortevo
             {
                 btn_update_pass.IsEnabled = false;
                 PanelLoading = true;
-                worker6.DoWork += worker6_DoWork;
-                worker6.RunWorkerCompleted += worker6_RunWorkerCompleted;
-                if (!worker6.IsBusy)
-                    worker6.RunWorkerAsync();
+                passwordWorker.DoWork += changePassword_DoWork;
+                passwordWorker.RunWorkerCompleted += changePassword_RunWorkerCompleted;
+                if (!passwordWorker.IsBusy)
+                    passwordWorker.RunWorkerAsync();
             }
         }
 
         private void btn_q_search_trx_Click(object sender, RoutedEventArgs e)
         {
-            worker3.DoWork += worker3_DoWork;
-            worker3.RunWorkerCompleted += worker3_RunWorkerCompleted;
-            if (!worker3.IsBusy)
-                worker3.RunWorkerAsync();
+            searchWorker.DoWork += qubeeReport_DoWork;
+            searchWorker.RunWorkerCompleted += qubeeReport_RunWorkerCompleted;
+            if (!searchWorker.IsBusy)
+                searchWorker.RunWorkerAsync();
         }
 
         private void tab_qubee_report_Loaded(object sender, RoutedEventArgs e)
         {
             cmb_q_conn_type.SelectedIndex = 0;
             cmb_qubee.SelectedIndex = 0;
-            worker2.DoWork += worker2_DoWork;
-            worker2.RunWorkerCompleted += worker2_RunWorkerCompleted;
-            if (!worker2.IsBusy)
-                worker2.RunWorkerAsync();
+            qubeeListsWorker.DoWork += qubeeLists_DoWork;
+            qubeeListsWorker.RunWorkerCompleted += qubeeLists_RunWorkerCompleted;
+            if (!qubeeListsWorker.IsBusy)
+                qubeeListsWorker.RunWorkerAsync();
         }
 
         private void tab_topup_report_Loaded(object sender, RoutedEventArgs e)
         {
             cmb_conn_type.SelectedIndex = 0;
-            worker4.DoWork += worker4_DoWork;
-            worker4.RunWorkerCompleted += worker4_RunWorkerCompleted;
-            if (!worker4.IsBusy)
-                worker4.RunWorkerAsync();
+            topUpListsWorker.DoWork += topUpLists_DoWork;
+            topUpListsWorker.RunWorkerCompleted += topUpLists_RunWorkerCompleted;
+            if (!topUpListsWorker.IsBusy)
+                topUpListsWorker.RunWorkerAsync();
         }
 
         private void btn_statement_Click(object sender, RoutedEventArgs e)
         {
-            worker.DoWork += worker_DoWork;
-            worker.RunWorkerCompleted += worker_RunWorkerCompleted;
-            if (!worker.IsBusy)
-                worker.RunWorkerAsync();
+            statementWorker.DoWork += statement_DoWork;
+            statementWorker.RunWorkerCompleted += statement_RunWorkerCompleted;
+            if (!statementWorker.IsBusy)
+                statementWorker.RunWorkerAsync();
         }
 
         private void btn_polly_biddyut_report_Click(object sender, RoutedEventArgs e)
@@ -888,19 +888,19 @@ namespace Nortevo
 
         private void dpdc_desco_search_trx_Click(object sender, RoutedEventArgs e)
         {
-            worker3.DoWork += dpdc_desco_search_trx_DoWork;
-            worker3.RunWorkerCompleted += dpdc_desco_search_trx_RunWorkerCompleted;
-            if (!worker3.IsBusy)
-                worker3.RunWorkerAsync();
+            searchWorker.DoWork += dpdc_desco_search_trx_DoWork;
+            searchWorker.RunWorkerCompleted += dpdc_desco_search_trx_RunWorkerCompleted;
+            if (!searchWorker.IsBusy)
+                searchWorker.RunWorkerAsync();
         }
 
         private void dpdc_desco_search_trx_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker3.DoWork -= dpdc_desco_search_trx_DoWork;
-            worker3.RunWorkerCompleted -= dpdc_desco_search_trx_RunWorkerCompleted;
-            worker3.WorkerSupportsCancellation = true;
-            worker3.CancelAsync();
-            worker3.Dispose();
+            searchWorker.DoWork -= dpdc_desco_search_trx_DoWork;
+            searchWorker.RunWorkerCompleted -= dpdc_desco_search_trx_RunWorkerCompleted;
+            searchWorker.WorkerSupportsCancellation = true;
+            searchWorker.CancelAsync();
+            searchWorker.Dispose();
             GC.Collect();
         }
 
@@ -926,7 +926,7 @@ namespace Nortevo
                 {
                     string url = "https://api.service.example/Decktop/dpdc_desco_transaction?dateForm=" + Uri.EscapeDataString(form) + "&dateTo=" + Uri.EscapeDataString(to) + "&type=" + Uri.EscapeDataString(type) + "&username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password);
                     string postData = "";
-                    string response = urlParsing(url, postData);
+                    string response = PostForm(url, postData);
                     if (response != "")
                     {
                         dynamic result = JsonConvert.DeserializeObject(response);
@@ -953,7 +953,7 @@ namespace Nortevo
                                 PanelLoading = false;
                                 dpdc_desco_search_trx.IsEnabled = true;
                                 MessageBox.Show("No Transaction Found!!");
-                                worker3.WorkerSupportsCancellation = true;
+                                searchWorker.WorkerSupportsCancellation = true;
                             }));
                         }
                     }
@@ -985,19 +985,19 @@ namespace Nortevo
 
         private void beximco_search_trx_Click(object sender, RoutedEventArgs e)
         {
-            worker3.DoWork += beximco_search_trx_DoWork;
-            worker3.RunWorkerCompleted += beximco_search_trx_RunWorkerCompleted;
-            if (!worker3.IsBusy)
-                worker3.RunWorkerAsync();
+            searchWorker.DoWork += beximco_search_trx_DoWork;
+            searchWorker.RunWorkerCompleted += beximco_search_trx_RunWorkerCompleted;
+            if (!searchWorker.IsBusy)
+                searchWorker.RunWorkerAsync();
         }
 
         private void beximco_search_trx_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker3.DoWork -= beximco_search_trx_DoWork;
-            worker3.RunWorkerCompleted -= beximco_search_trx_RunWorkerCompleted;
-            worker3.WorkerSupportsCancellation = true;
-            worker3.CancelAsync();
-            worker3.Dispose();
+            searchWorker.DoWork -= beximco_search_trx_DoWork;
+            searchWorker.RunWorkerCompleted -= beximco_search_trx_RunWorkerCompleted;
+            searchWorker.WorkerSupportsCancellation = true;
+            searchWorker.CancelAsync();
+            searchWorker.Dispose();
             GC.Collect();
         }
 
@@ -1027,7 +1027,7 @@ namespace Nortevo
                 {
                     string url = "https://api.service.example/Decktop/beximco_transaction?dateForm=" + Uri.EscapeDataString(form) + "&dateTo=" + Uri.EscapeDataString(to) + "&status=" + Uri.EscapeDataString(status2) + "&accountNo=" + Uri.EscapeDataString(accountNo) + "&username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password);
                     string postData = "";
-                    string response = urlParsing(url, postData);
+                    string response = PostForm(url, postData);
                     if (response != "")
                     {
                         dynamic result = JsonConvert.DeserializeObject(response);
@@ -1054,7 +1054,7 @@ namespace Nortevo
                                 PanelLoading = false;
                                 beximco_search_trx.IsEnabled = true;
                                 MessageBox.Show("No Transaction Found!!");
-                                worker3.WorkerSupportsCancellation = true;
+                                searchWorker.WorkerSupportsCancellation = true;
                             }));
                         }
                     }
@@ -1268,10 +1268,10 @@ namespace Nortevo
         {
             if (trainDateform != "" && trainDateto != "")
             {
-                worker3.DoWork += TrainTicket_search_trx_DoWork;
-                worker3.RunWorkerCompleted += TrainTicket_search_trx_RunWorkerCompleted;
-                if (!worker3.IsBusy)
-                    worker3.RunWorkerAsync();
+                searchWorker.DoWork += TrainTicket_search_trx_DoWork;
+                searchWorker.RunWorkerCompleted += TrainTicket_search_trx_RunWorkerCompleted;
+                if (!searchWorker.IsBusy)
+                    searchWorker.RunWorkerAsync();
             }
             else
             {
@@ -1288,11 +1288,11 @@ namespace Nortevo
 
         private void TrainTicket_search_trx_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker3.DoWork -= TrainTicket_search_trx_DoWork;
-            worker3.RunWorkerCompleted -= TrainTicket_search_trx_RunWorkerCompleted;
-            worker3.WorkerSupportsCancellation = true;
-            worker3.CancelAsync();
-            worker3.Dispose();
+            searchWorker.DoWork -= TrainTicket_search_trx_DoWork;
+            searchWorker.RunWorkerCompleted -= TrainTicket_search_trx_RunWorkerCompleted;
+            searchWorker.WorkerSupportsCancellation = true;
+            searchWorker.CancelAsync();
+            searchWorker.Dispose();
             GC.Collect();
         }
 
@@ -1315,7 +1315,7 @@ namespace Nortevo
                     }
                     string url = "https://api.service.example/Decktop/train_transaction?dateForm=" + Uri.EscapeDataString(trainDateform) + "&dateTo=" + Uri.EscapeDataString(trainDateto) + "&username=" + Uri.EscapeDataString(username) + "&password=" + Uri.EscapeDataString(password) + "&status=" + Uri.EscapeDataString(statuscode);
                     string postData = "";
-                    string response = urlParsing(url, postData);
+                    string response = PostForm(url, postData);
                     if (response != "")
                     {
                         dynamic result = JsonConvert.DeserializeObject(response);

@@ -88,7 +88,7 @@ namespace Nortevo
            CreateCheckBoxList();
         }
 
-        public string urlParsing(string url, string postdata)
+        public string PostForm(string url, string postdata)
         {
             string strUrl = url;
             HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(strUrl);
@@ -259,7 +259,7 @@ namespace Nortevo
 
                 string bordingpointurl = "https://www.ticketing.example/final/BdTickets/BdBusTicket.php?imei=" + appusername + "&pin=" + userpassword + "&trx_id=" + trxid + "&option_id=" + optionid + "&fromname=" + source + "&toname=" + destination + "&securityKey=" + bussky + "&mode=boardingpoints";
                 string postdata = "";
-                string urlOutput = urlParsing(bordingpointurl, postdata);
+                string urlOutput = PostForm(bordingpointurl, postdata);
                 if (urlOutput != "")
                 {
                     string[] urlOutputArray = urlOutput.Split('@');
@@ -587,7 +587,7 @@ private void button1_Click(object sender, RoutedEventArgs e)
 
                 string urlstring = "https://203.0.113.10/bus_bd/bus.php?imei=" + appusername + "&pin=" + userpassword + "&mode=temporaryseats&option_id=" + optionid + "&seatid=" + seatid + "&seat_no=" + seadname + "&no_of_seat=" + x + "&boardingpointsid=" + Uri.EscapeDataString(bordingid) + "&securityKey=" + bussky + "&name=" + Uri.EscapeDataString(name) + "&mobilenumber=" + Uri.EscapeDataString(mobilenumber) + "&seatfare=" + seatfairurl;
                 string postdata = "";
-                string urlOutput2 = urlParsing(urlstring, postdata);  //set data to urlOutput data
+                string urlOutput2 = PostForm(urlstring, postdata);  //set data to urlOutput data
 
                 if (urlOutput2 != "")
                 {
@@ -599,7 +599,7 @@ private void button1_Click(object sender, RoutedEventArgs e)
 
                         string final = "https://ticketing.example:443/final/BdTickets/BdBusTicket.php?imei=" + appusername + "&pin=" + userpassword + "&mode=finalseatissue&ticket_no=" + tiketnum + "&total_amount=" + totalfare + "&recieptno=" + trxid + "&securityKey=" + bussky;
 
-                        string urlOutput3 = urlParsing(final, postdata);
+                        string urlOutput3 = PostForm(final, postdata);
                         if (urlOutput3 != "")
                         {
                             string[] urlOutputArray2 = urlOutput3.Split('@');

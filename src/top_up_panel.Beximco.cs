@@ -39,7 +39,7 @@ namespace Nortevo
                     string url1 = (((("https://topup-gateway.example/Beximco/beximco.php/" + Uri.EscapeDataString(Convert.ToString(this.username))).ToString() + "/") + Uri.EscapeDataString(Convert.ToString(this.password)) + "/") + Uri.EscapeDataString(account_number)) + "/" + Uri.EscapeDataString(amount) + "/desktop";
 
                     string result2 = "";
-                    string result1 = this.urlParsing(url1, result2);
+                    string result1 = this.PostForm(url1, result2);
 
                     // An empty reply skips the message box entirely, so the user sees nothing, but
                     // the fields are still cleared below.
@@ -98,17 +98,17 @@ namespace Nortevo
         /// </summary>
         private void beximco_bill_pay_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker3.DoWork -= beximco_bill_pay_DoWork;
-            worker3.RunWorkerCompleted -= beximco_bill_pay_RunWorkerCompleted;
-            this.worker3.WorkerSupportsCancellation = true;
-            this.worker3.CancelAsync();
-            this.worker3.Dispose();
+            qubeeBeximcoWorker.DoWork -= beximco_bill_pay_DoWork;
+            qubeeBeximcoWorker.RunWorkerCompleted -= beximco_bill_pay_RunWorkerCompleted;
+            this.qubeeBeximcoWorker.WorkerSupportsCancellation = true;
+            this.qubeeBeximcoWorker.CancelAsync();
+            this.qubeeBeximcoWorker.Dispose();
             System.GC.Collect();
         }
 
         private void beximco_bill_paybutton_Click(object sender, RoutedEventArgs e)
         {
-            if (worker3.IsBusy) return;
+            if (qubeeBeximcoWorker.IsBusy) return;
             try
             {
                 // Checks run in order and stop at the first failure, focusing the offending box.
@@ -138,11 +138,11 @@ namespace Nortevo
                 {
                     beximco_bill_paybutton.IsEnabled = false;
                     this.PanelLoading = true;
-                    // worker3 is shared with WiMAX; a click while it is busy returns at the top.
-                    worker3.DoWork += beximco_bill_pay_DoWork;
-                    worker3.RunWorkerCompleted += beximco_bill_pay_RunWorkerCompleted;
-                    if (!worker3.IsBusy)
-                        worker3.RunWorkerAsync();
+                    // qubeeBeximcoWorker is shared with WiMAX; a click while it is busy returns at the top.
+                    qubeeBeximcoWorker.DoWork += beximco_bill_pay_DoWork;
+                    qubeeBeximcoWorker.RunWorkerCompleted += beximco_bill_pay_RunWorkerCompleted;
+                    if (!qubeeBeximcoWorker.IsBusy)
+                        qubeeBeximcoWorker.RunWorkerAsync();
                 }
             }
             catch (Exception ex)

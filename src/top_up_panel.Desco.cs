@@ -33,7 +33,7 @@ namespace Nortevo
                     string data = "service_type=" + "DESCO_Enquiry" + "&payerMobileNo=" + PayerMblnumber + "&billNo=" + descoBillNo + 
                         "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json";
 
-                    var res = urlParsing(uri, data);
+                    var res = PostForm(uri, data);
 
 
                     // The parsed result is dynamic. If a field is missing, assigning it to an int
@@ -239,7 +239,7 @@ namespace Nortevo
                         "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json" +
                         "&transId="+ TrxId+ "&totalAmount=" + Amount;
 
-                    var res = urlParsing(uri, data);
+                    var res = PostForm(uri, data);
 
 
                     dynamic parsedJson = JsonConvert.DeserializeObject(res);

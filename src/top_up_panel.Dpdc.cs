@@ -41,7 +41,7 @@ namespace Nortevo
                     // and totalAmount.
                     string param = "service_type=DPDC_Enquiry&payerMobileNo=" + PayerMBL + "&billNo=" + CoustomerNo + "&billMonth=" + dpdcBillmonth + "&location=" + FormValue(dpdcBillLocation) + "&billYear=" + dpdcBillyear + "&username=" + FormValue(username) +
                     "&password=" + FormValue(password) + "&format=json";
-                    string strResult = urlParsing(url, param);
+                    string strResult = PostForm(url, param);
                     dynamic dyanmicResult = JsonConvert.DeserializeObject(strResult);
 
                     // status arrives as a dynamic JSON value and is compared with 200 at runtime.
@@ -296,7 +296,7 @@ namespace Nortevo
                     string url = "https://api.billpay.example/PelrolortransactionMYCash/Utility_DPDC";
                     string param = "service_type=DPDC&payerMobileNo=" + PayerMBL + "&billNo=" + CoustomerNo + "&billMonth=" + dpdcBillmonth + "&location=" + FormValue(dpdcBillLocation) + "&billYear=" + dpdcBillyear + "&username=" + FormValue(username) +
                     "&password=" + FormValue(password) + "&format=json&transId="+TrxId+"&totalAmount="+amount;
-                    string strResult = urlParsing(url, param);
+                    string strResult = PostForm(url, param);
                     dynamic dyanmicResult = JsonConvert.DeserializeObject(strResult);
                     // The dynamic conversion to int throws if status is missing or not numeric,
                     // which sends the flow to the catch block.

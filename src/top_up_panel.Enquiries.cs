@@ -44,7 +44,7 @@ namespace Nortevo
                         + Uri.EscapeDataString(CoustomerNo) + "&billMonth=" + westZoneBillMonth + "&billYear=" + westZoneYear + "&username=" + FormValue(username) + "&password=" + FormValue(password) +
                         "&format=json";
 
-                    string s = urlParsing(url, urlparam);
+                    string s = PostForm(url, urlparam);
 
                     // Parsing yields a dynamic JObject. A missing "status" field, or one that does
                     // not convert to int, throws here and ends in the catch block below.
@@ -168,7 +168,7 @@ namespace Nortevo
                     string urlparam = "service_type=" + "WASA_Enquiry" + "&payerMobileNo=" + Uri.EscapeDataString(PayerMBL) + "&billNo=" + Uri.EscapeDataString(CoustomerNo) + "&username=" + FormValue(username) + "&password=" + FormValue(password) +
                          "&format=json";
 
-                    string s = urlParsing(url, urlparam);
+                    string s = PostForm(url, urlparam);
 
                     dynamic jsonDe = JsonConvert.DeserializeObject(s);
                     int status = jsonDe.status;

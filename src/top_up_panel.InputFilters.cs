@@ -42,8 +42,8 @@ namespace Nortevo
                 {
                     // Only the length is checked here, not the numeric value, so "0" still counts
                     // as an entered amount.
-                    int textbox2valuecheck = amount1.Text.Length;
-                    if (textbox2valuecheck>0) {
+                    int textLength = amount1.Text.Length;
+                    if (textLength>0) {
                         // Editable, not enabled: IsReadOnly keeps the box visible and focusable
                         // while blocking typing.
                         txt_msisdn_number2.IsReadOnly = false;
@@ -119,8 +119,8 @@ namespace Nortevo
                 }
                 else
                 {
-                    int textbox2valuecheck = txt_msisdn_number2.Text.Length;
-                    if (textbox2valuecheck==11)
+                    int textLength = txt_msisdn_number2.Text.Length;
+                    if (textLength==11)
                     {
                         // Downstream checks mirror the first amount's handler, so the unlock state
                         // is the same whichever box in the chain was edited last.
@@ -179,8 +179,8 @@ namespace Nortevo
                 }
                 else
                 {
-                    int textbox2valuecheck = amount2.Text.Length;
-                    if (textbox2valuecheck > 0)
+                    int textLength = amount2.Text.Length;
+                    if (textLength > 0)
                     {
                         txt_msisdn_number3.IsReadOnly = false;
                         // Any non-empty amount in the chain turns the recharge button on.
@@ -234,8 +234,8 @@ namespace Nortevo
                 }
                 else
                 {
-                    int textbox2valuecheck = txt_msisdn_number3.Text.Length;
-                    if (textbox2valuecheck == 11)
+                    int textLength = txt_msisdn_number3.Text.Length;
+                    if (textLength == 11)
                     {
                         amount3.IsReadOnly = false;
                         if (amount3.Text.Length > 0)
@@ -283,8 +283,8 @@ namespace Nortevo
                 }
                 else
                 {
-                    int textbox2valuecheck = amount3.Text.Length;
-                    if (textbox2valuecheck > 0)
+                    int textLength = amount3.Text.Length;
+                    if (textLength > 0)
                     {
                         txt_msisdn_number4.IsReadOnly = false;
                         process_recharge.IsHitTestVisible = true;
@@ -326,8 +326,8 @@ namespace Nortevo
                 }
                 else
                 {
-                    int textbox2valuecheck = txt_msisdn_number4.Text.Length;
-                    if (textbox2valuecheck == 11)
+                    int textLength = txt_msisdn_number4.Text.Length;
+                    if (textLength == 11)
                     {
                         amount4.IsReadOnly = false;
                     }

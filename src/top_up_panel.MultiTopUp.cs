@@ -18,7 +18,7 @@ namespace Nortevo
     /// </summary>
     public partial class top_up_panel : Window, INotifyPropertyChanged
     {
-        private void worker_DoWork(object sender, DoWorkEventArgs e)
+        private void multiTopUp_DoWork(object sender, DoWorkEventArgs e)
         {
             bool status;
             string[] msisdn_number = new string[5];
@@ -143,7 +143,7 @@ namespace Nortevo
                             {
                                 string url = "https://pos.example/default/api/topup.php";
                                 string postData = "iemi_no=" + FormValue(username) + "&msisdn=" + msisdn_number[i_i] + "&amount=" + txt_amount[i_i] + "&con_type=" + txt_conn_type[i_i] + "&pin_code=" + FormValue(password);
-                                string salesbackurl = urlParsing(url, postData);
+                                string salesbackurl = PostForm(url, postData);
                                 if (salesbackurl != "")
                                 {
                                     string[] split = salesbackurl.Split('@');

@@ -182,7 +182,7 @@ namespace Nortevo
         /// Repeats the account checks from the name box, then also requires a customer name before
         /// focus moves on to the phone number.
         /// </summary>
-        private void TextBox_GotFocus_1(object sender, RoutedEventArgs e)
+        private void coustomerphonenumber_GotFocus(object sender, RoutedEventArgs e)
         {
 
             string customer_name = pollycoustinername.Text.ToString();
@@ -227,7 +227,7 @@ namespace Nortevo
         /// Registration goes ahead only when all four fields are filled in and the phone number is
         /// exactly 11 characters. Its content is not checked for digits here.
         /// </summary>
-        private void Button_Click_2(object sender, RoutedEventArgs e)
+        private void pollyRegister_Click(object sender, RoutedEventArgs e)
         {
             string polly_accntnumbr = polly_accountnumber.Text.ToString();
             string polly_cfmaccntnmbr = Polly_confirmaccnumber.Text.ToString();
@@ -250,7 +250,7 @@ namespace Nortevo
                             {
                                 // The button and the loading flag are set before the worker
                                 // starts. The completed handler is expected to restore them.
-                                button1.IsEnabled = false;
+                                qubeePayButton.IsEnabled = false;
 
                                 PanelLoading = true;
 
@@ -304,7 +304,7 @@ namespace Nortevo
         /// It only checks that the bill number and amount are not empty, not that the amount is
         /// numeric.
         /// </summary>
-        private void Button_Click_3(object sender, RoutedEventArgs e)
+        private void pollyBillPay_Click(object sender, RoutedEventArgs e)
         {
             
             string billnumber = polly_bill_pay_number.Text;
@@ -316,7 +316,7 @@ namespace Nortevo
             {
                 if (billamount != "")
                 {
-                    button1.IsEnabled = false;
+                    qubeePayButton.IsEnabled = false;
 
                     PanelLoading = true;
 
@@ -373,7 +373,7 @@ namespace Nortevo
         /// type and amount. An error, such as Excel not being installed, is shown to the user
         /// instead of being thrown.
         /// </summary>
-        private void textBlock1_MouseDown(object sender, MouseButtonEventArgs e)
+        private void sampleSheetLink_MouseDown(object sender, MouseButtonEventArgs e)
         {
             try
             {

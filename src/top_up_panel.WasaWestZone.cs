@@ -129,7 +129,7 @@ namespace Nortevo
                     // Every user-supplied value goes through FormValue. This keeps an '&' or '='
                     // typed into a field from splitting or adding form parameters.
                     string postData = "service_type=WASA&payerMobileNo=" + FormValue(PayerMBL) + "&billNo=" + FormValue(CoustomerNo) + "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json&transId=" + FormValue(trxId) + "&totalAmount=" + FormValue(amount);
-                    string xml = urlParsing(url, postData);
+                    string xml = PostForm(url, postData);
                     // The reply is read dynamically. If status is missing or cannot convert to
                     // int, an exception is thrown here, and the catch below shows its message in
                     // the reply box.
@@ -335,7 +335,7 @@ namespace Nortevo
                     // Month and year go out as separate form fields. Both come from fields of this
                     // window, not from the text boxes read above.
                     string postData = "service_type=WZPDCL&payerMobileNo=" + FormValue(PayerMBL) + "&billNo=" + FormValue(CoustomerNo) + "&billMonth=" + FormValue(westZoneBillMonth) + "&billYear=" + FormValue(westZoneYear) + "&username=" + FormValue(username) + "&password=" + FormValue(password) + "&format=json&transId=" + FormValue(trxId) + "&totalAmount=" + FormValue(amount);
-                    string xml = urlParsing(url, postData);
+                    string xml = PostForm(url, postData);
                     dynamic myJsonResponse = JsonConvert.DeserializeObject(xml);
                     int statusCode = myJsonResponse.status;
                     string message = myJsonResponse.message;

@@ -20,21 +20,21 @@ namespace Nortevo
     /// </summary>
     public partial class top_up_panel : Window, INotifyPropertyChanged
     {
-        void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        void multiTopUp_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker.DoWork -= worker_DoWork;
-            worker.RunWorkerCompleted -= worker_RunWorkerCompleted;
-            worker.WorkerSupportsCancellation = true;
-            worker.CancelAsync();
-            worker.Dispose();
+            multiTopUpWorker.DoWork -= multiTopUp_DoWork;
+            multiTopUpWorker.RunWorkerCompleted -= multiTopUp_RunWorkerCompleted;
+            multiTopUpWorker.WorkerSupportsCancellation = true;
+            multiTopUpWorker.CancelAsync();
+            multiTopUpWorker.Dispose();
             GC.Collect();
 
-            worker5.DoWork += worker5_DoWork;
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            if (!worker5.IsBusy)
-                worker5.RunWorkerAsync();
+            balanceWorker.DoWork += balance_DoWork;
+            balanceWorker.RunWorkerCompleted += balance_RunWorkerCompleted;
+            if (!balanceWorker.IsBusy)
+                balanceWorker.RunWorkerAsync();
         }
-        void worker3_DoWork(object sender, DoWorkEventArgs e)
+        void qubee_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
@@ -52,7 +52,7 @@ namespace Nortevo
                 {
                     string Url = "https://pos.topup-service.example/default/api/qubee/wimax_topup.php";
                     string postData = "iemi_no=" + FormValue(username) + "&account_no=" +Account_no + "&amount=" + abill_amount + "&con_type=" + txt_conn_type + "&pin_code=" + FormValue(password) + "&wimax=qubee";
-                    string parsingdata = urlParsing(Url, postData);
+                    string parsingdata = PostForm(Url, postData);
 
                     if (parsingdata != "")
                     {
@@ -79,7 +79,7 @@ namespace Nortevo
                 this.Dispatcher.Invoke(new System.Action(()=>{
                    account_no.Text ="";
                    bill_amount.Text="";
-                    button1.IsEnabled = true;
+                    qubeePayButton.IsEnabled = true;
                     account_no.Focus();
                     PanelLoading = false;
                 }));
@@ -91,7 +91,7 @@ namespace Nortevo
                         this.Dispatcher.Invoke(new System.Action(()=>{
                            account_no.Text ="";
                            bill_amount.Text="";
-                            button1.IsEnabled = true;
+                            qubeePayButton.IsEnabled = true;
                             account_no.Focus();
                             PanelLoading = false;
                             System.Windows.MessageBox.Show(ex.Message.ToString());
@@ -120,7 +120,7 @@ namespace Nortevo
                 {
                     string Url = "https://pos.topup-service.example/default/api/polli/polli_regs.php";
                     string postData = "imei_no=" + FormValue(username) + "&pin_code=" + FormValue(password) + "&acc_no=" + polly__reg_account_number + "&cust_phn=" + coustomer_phone_number + "&cust_name=" + FormValue(polly_coustiner_name);
-                    string parsingdata = urlParsing(Url, postData);
+                    string parsingdata = PostForm(Url, postData);
                     if (parsingdata != "")
                     {
                         string[] statement = parsingdata.Split('@');
@@ -141,7 +141,7 @@ namespace Nortevo
 
                         this.Dispatcher.Invoke(new System.Action(()=>{
                                PanelLoading = false;
-                                button1.IsEnabled = true;
+                                qubeePayButton.IsEnabled = true;
                                polly_accountnumber.Text="";
                                pollycoustinername.Text="";
                                coustomerphonenumber.Text="";
@@ -171,7 +171,7 @@ namespace Nortevo
                 {
                     string Url = "https://pos.topup-service.example/default/api/polli/polli.php";
                     string postData = "imei_no=" + FormValue(username) + "&pin_code=" + FormValue(password) + "&bill_no=" + billnumber + "&amount=" + polly_bill_amount;
-                    string parsingdata = urlParsing(Url, postData);
+                    string parsingdata = PostForm(Url, postData);
 
                     if (parsingdata != "")
                     {
@@ -187,7 +187,7 @@ namespace Nortevo
                         System.Windows.MessageBox.Show(p);
                         this.Dispatcher.Invoke(new System.Action(()=>{
                              PanelLoading = false;
-                            button1.IsEnabled = true;
+                            qubeePayButton.IsEnabled = true;
                             polly_bill_pay_number.Text = "";
                             polly_bill_pay_amount.Text = "";
                      
@@ -208,7 +208,7 @@ namespace Nortevo
         void pollybiddut_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             PanelLoading = false;
-            button1.IsEnabled = true;
+            qubeePayButton.IsEnabled = true;
             if (e.Error != null)
                 System.Windows.MessageBox.Show(e.Error.Message);
             pollybiddut.DoWork -= pollybiddut_DoWork;
@@ -218,27 +218,27 @@ namespace Nortevo
             pollybiddut.Dispose();
             GC.Collect();
         }
-        void worker3_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) 
+        void qubee_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) 
         {
-            worker3.DoWork -= worker3_DoWork;
-            worker3.RunWorkerCompleted -= worker3_RunWorkerCompleted;
-            worker3.WorkerSupportsCancellation = true;
-            worker3.CancelAsync();
-            worker3.Dispose();
+            qubeeBeximcoWorker.DoWork -= qubee_DoWork;
+            qubeeBeximcoWorker.RunWorkerCompleted -= qubee_RunWorkerCompleted;
+            qubeeBeximcoWorker.WorkerSupportsCancellation = true;
+            qubeeBeximcoWorker.CancelAsync();
+            qubeeBeximcoWorker.Dispose();
             GC.Collect();
-            worker5.DoWork += worker5_DoWork;
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            if (!worker5.IsBusy)
-                worker5.RunWorkerAsync();
+            balanceWorker.DoWork += balance_DoWork;
+            balanceWorker.RunWorkerCompleted += balance_RunWorkerCompleted;
+            if (!balanceWorker.IsBusy)
+                balanceWorker.RunWorkerAsync();
         }
-        void worker5_DoWork(object sender, DoWorkEventArgs e)
+        void balance_DoWork(object sender, DoWorkEventArgs e)
         {
 
             try
             {
                 string Url = "https://pos.topup-service.example/default/Selvenex/selvenex_balnce_and_mini_statement2.php";
                 string postData = "name=" + FormValue(username) + "&number=" + FormValue(password);
-                string parsingdata = urlParsing(Url, postData);
+                string parsingdata = PostForm(Url, postData);
 
                 if (parsingdata != "")
                 {
@@ -259,13 +259,13 @@ namespace Nortevo
                 }));
             }
         }
-        void worker5_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        void balance_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            worker5.DoWork -= worker5_DoWork;
-            worker5.RunWorkerCompleted -= worker5_RunWorkerCompleted;
-            worker5.WorkerSupportsCancellation = true;
-            worker5.CancelAsync();
-            worker5.Dispose();
+            balanceWorker.DoWork -= balance_DoWork;
+            balanceWorker.RunWorkerCompleted -= balance_RunWorkerCompleted;
+            balanceWorker.WorkerSupportsCancellation = true;
+            balanceWorker.CancelAsync();
+            balanceWorker.Dispose();
             GC.Collect();
 
         }
@@ -326,7 +326,7 @@ namespace Nortevo
 
                                         string Url = "https://pos.topup-service.example/default/api/topup.php";
                                         string postData = "iemi_no=" + FormValue(username) + "&msisdn=" + number + "&amount=" + amount + "&con_type=" + connectiontype + "&pin_code=" + FormValue(password);
-                                        String parsingdata = urlParsing(Url, postData);
+                                        String parsingdata = PostForm(Url, postData);
                                         if (parsingdata != "")
                                         {
                                             string[] statement = parsingdata.Split('@');
@@ -448,10 +448,10 @@ namespace Nortevo
             bulk_recharge.CancelAsync();
             bulk_recharge.Dispose();
             GC.Collect();
-            worker5.DoWork += worker5_DoWork;
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            if (!worker5.IsBusy)
-                worker5.RunWorkerAsync();
+            balanceWorker.DoWork += balance_DoWork;
+            balanceWorker.RunWorkerCompleted += balance_RunWorkerCompleted;
+            if (!balanceWorker.IsBusy)
+                balanceWorker.RunWorkerAsync();
         }
         private void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -461,9 +461,9 @@ namespace Nortevo
             main.Show();
             GC.SuppressFinalize(this);
         }
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void qubeePay_Click(object sender, RoutedEventArgs e)
         {
-            if (worker3.IsBusy) return;
+            if (qubeeBeximcoWorker.IsBusy) return;
 
             if (account_no.Text.Equals(""))
             {
@@ -489,27 +489,27 @@ namespace Nortevo
             }
             else
             {
-                button1.IsEnabled = false;
+                qubeePayButton.IsEnabled = false;
                 PanelLoading = true;
-                worker3.DoWork += worker3_DoWork;
-              worker3. RunWorkerCompleted += worker3_RunWorkerCompleted;
-                if (!worker3.IsBusy)
-                    worker3.RunWorkerAsync();
+                qubeeBeximcoWorker.DoWork += qubee_DoWork;
+              qubeeBeximcoWorker. RunWorkerCompleted += qubee_RunWorkerCompleted;
+                if (!qubeeBeximcoWorker.IsBusy)
+                    qubeeBeximcoWorker.RunWorkerAsync();
           
             }
         }
-        private void process_recharge_Click_1(object sender, RoutedEventArgs e)
+        private void process_recharge_Click(object sender, RoutedEventArgs e)
         {
             process_recharge.IsEnabled = false;
             PanelLoading = true;
-            worker.DoWork += worker_DoWork;
-            worker.RunWorkerCompleted += worker_RunWorkerCompleted;
-            if (!worker.IsBusy)
-                worker.RunWorkerAsync();
+            multiTopUpWorker.DoWork += multiTopUp_DoWork;
+            multiTopUpWorker.RunWorkerCompleted += multiTopUp_RunWorkerCompleted;
+            if (!multiTopUpWorker.IsBusy)
+                multiTopUpWorker.RunWorkerAsync();
 
         }
 
-        public String urlParsing(string url, string postdata)
+        public String PostForm(string url, string postdata)
         {
             var URL = url;
             var request = (HttpWebRequest)WebRequest.Create(URL);
@@ -540,7 +540,7 @@ namespace Nortevo
             {
                 if (txt_msisdn_number1.Text != "" && amount1.Text != "")
                 {
-                    this.process_recharge_Click_1(sender, e);
+                    this.process_recharge_Click(sender, e);
                     
                 }
                 else
@@ -606,7 +606,7 @@ namespace Nortevo
             {
                 if (account_no.Text != "" && bill_amount.Text != "")
                 {
-                    button1_Click(sender, e);
+                    qubeePay_Click(sender, e);
                    
                 }
                 else
@@ -674,10 +674,10 @@ namespace Nortevo
 
         private void tab_balance_Loaded(object sender, RoutedEventArgs e)
         {
-            worker5.DoWork += worker5_DoWork;
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            if (!worker5.IsBusy)
-                worker5.RunWorkerAsync();
+            balanceWorker.DoWork += balance_DoWork;
+            balanceWorker.RunWorkerCompleted += balance_RunWorkerCompleted;
+            if (!balanceWorker.IsBusy)
+                balanceWorker.RunWorkerAsync();
         }
 
         private void btn_topup_trans_report_Click(object sender, RoutedEventArgs e)
@@ -698,18 +698,18 @@ namespace Nortevo
 
         private void lb_balance_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            worker5.DoWork += worker5_DoWork;
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            if (!worker5.IsBusy)
-                worker5.RunWorkerAsync();
+            balanceWorker.DoWork += balance_DoWork;
+            balanceWorker.RunWorkerCompleted += balance_RunWorkerCompleted;
+            if (!balanceWorker.IsBusy)
+                balanceWorker.RunWorkerAsync();
         }
 
         private void lb_balance2_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
         {
-            worker5.DoWork += worker5_DoWork;
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            if (!worker5.IsBusy)
-                worker5.RunWorkerAsync();
+            balanceWorker.DoWork += balance_DoWork;
+            balanceWorker.RunWorkerCompleted += balance_RunWorkerCompleted;
+            if (!balanceWorker.IsBusy)
+                balanceWorker.RunWorkerAsync();
         }
 
         private void txt_msisdn_number2_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)

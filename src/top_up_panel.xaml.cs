@@ -45,9 +45,9 @@ namespace Nortevo
         public string passengerAge = "";
         public string westZoneYear = "";
         public string westZoneBillMonth = "";
-        BackgroundWorker worker = new BackgroundWorker();
-        BackgroundWorker worker3 = new BackgroundWorker();
-        BackgroundWorker worker5 = new BackgroundWorker();
+        BackgroundWorker multiTopUpWorker = new BackgroundWorker();
+        BackgroundWorker qubeeBeximcoWorker = new BackgroundWorker();
+        BackgroundWorker balanceWorker = new BackgroundWorker();
         BackgroundWorker bkashtopelrolor = new BackgroundWorker();
         BackgroundWorker pollybiddut = new BackgroundWorker();
         BackgroundWorker bulk_recharge = new BackgroundWorker();
@@ -83,11 +83,11 @@ namespace Nortevo
             this.id = id;
             this.retailer_code = retailer_code;
             // Handlers must be attached before RunWorkerAsync, or the first run would miss them.
-            worker5.DoWork += worker5_DoWork;
+            balanceWorker.DoWork += balance_DoWork;
             // RunWorkerCompleted is raised through the context captured by RunWorkerAsync, here
             // the UI thread.
-            worker5.RunWorkerCompleted += worker5_RunWorkerCompleted;
-            worker5.RunWorkerAsync();
+            balanceWorker.RunWorkerCompleted += balance_RunWorkerCompleted;
+            balanceWorker.RunWorkerAsync();
 
 
         }

@@ -191,7 +191,7 @@ namespace Nortevo
         /// travels in the URL query. It returns the whole response body as one string. GetResponse
         /// throws WebException on an HTTP error status, and the callers' catch blocks handle it.
         /// </summary>
-        public string urlParsing(String url, String postdata)
+        public string PostForm(String url, String postdata)
         {
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = "POST";
@@ -281,7 +281,7 @@ namespace Nortevo
                     "imei_no=" + EncodeQueryValue(username) + "&pin_code=" + EncodeQueryValue(password) + "&mode=source_list&" +
                     "journey_date=" + EncodeQueryValue(date);
                 String postData = "";
-                String urlOutput = urlParsing(url, postData);
+                String urlOutput = PostForm(url, postData);
 
                 // An empty body is treated as a technical error. The window stays open, so the
                 // date can be picked again.
@@ -548,7 +548,7 @@ namespace Nortevo
                     "imei_no=" + EncodeQueryValue(username) + "&pin_code=" + EncodeQueryValue(password) + "&mode=destination_list&" +
                     "source_code=" + EncodeQueryValue(sourceid) + "&destination=" + EncodeQueryValue(DestinationCharacter) + "";
                 String postData = "";
-                String urlOutput = urlParsing(url, postData);
+                String urlOutput = PostForm(url, postData);
 
                 if (urlOutput != "")
                 {
@@ -868,7 +868,7 @@ namespace Nortevo
                      "imei_no=" + EncodeQueryValue(username) + "&pin_code=" + EncodeQueryValue(password) + "&mode=train_list&source_code=" + EncodeQueryValue(sourceid) + "" +
                      "&destination=" + EncodeQueryValue(DestinationCharacter) + "&destination_code=" + EncodeQueryValue(trainTicketdestinationId) + "";
                 String postData = "";
-                String urlOutput = urlParsing(url, postData);
+                String urlOutput = PostForm(url, postData);
 
                 if (urlOutput != "")
                 {
@@ -1134,7 +1134,7 @@ namespace Nortevo
                     "&source_name=" + EncodeQueryValue(sourcename) + "&destination_name=" + EncodeQueryValue(trainTicketdestinationName) + "&train_name=" + EncodeQueryValue(trainName) + "&number_of_seat=" + EncodeQueryValue(trainTicketpassengerInfonumber) + "" +
                     "&age=" + EncodeQueryValue(passengerAge) + "" + "&train_class_name=" + EncodeQueryValue(classname) + "";
                 String postData = "";
-                String urlOutput = urlParsing(url, postData);
+                String urlOutput = PostForm(url, postData);
 
                 if (urlOutput != "")
                 {
@@ -1255,7 +1255,7 @@ namespace Nortevo
                     "imei_no=" + EncodeQueryValue(username) + "&pin_code=" + EncodeQueryValue(password) + "&mode=purchase_ticket&" +
                     "id=" + EncodeQueryValue(trxId) + "";
                 String postData = "";
-                String urlOutput = urlParsing(url, postData);
+                String urlOutput = PostForm(url, postData);
 
                 if (urlOutput != "")
                 {
