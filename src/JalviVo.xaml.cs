@@ -54,7 +54,7 @@ namespace Nortevo
 
         private void txt_msisdn_number_KeyDown(object sender, KeyEventArgs e)
         {
-            if (textBox4.Text.Length > 14)
+            if (phoneTextBox.Text.Length > 14)
             {
                 e.Handled = true;
                 return;
@@ -73,7 +73,7 @@ namespace Nortevo
 
         private void age_KeyDown(object sender, KeyEventArgs e)
         {
-            if (textBox3.Text.Length > 14)
+            if (ageTextBox.Text.Length > 14)
             {
                 e.Handled = true;
                 return;
@@ -92,23 +92,23 @@ namespace Nortevo
 
         private void guardian_Checked(object sender, RoutedEventArgs e)
         {
-            name = textBox1.Text;
+            name = nameTextBox.Text;
             if (name == "")
             {
                 MessageBox.Show("Customer Name can't be enty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
                 guardian_father.IsChecked = false;
                 guardianHusband.IsChecked = false;
-                textBox1.Focus();
+                nameTextBox.Focus();
                 return;
             }
             else
             {
-                textBox2.Focus();
+                guardianNameTextBox.Focus();
 
             }
         }
 
-        private void textBox2_GotFocus(object sender, RoutedEventArgs e)
+        private void guardianNameTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
             
             if (guardian_father.IsChecked == true)
@@ -129,14 +129,14 @@ namespace Nortevo
 
         private void instype_Checked(object sender, RoutedEventArgs e)
         {
-            guardianName = textBox2.Text;
+            guardianName = guardianNameTextBox.Text;
             if (guardianName == "")
             {
                 MessageBox.Show("Guardian Name can't be enty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
                 instypeNibedita.IsChecked = false;
                 instypeAccident.IsChecked = false;
                 instypeHealth.IsChecked = false;
-                textBox2.Focus();
+                guardianNameTextBox.Focus();
                 return;
             }
             int i = 0;
@@ -160,12 +160,12 @@ namespace Nortevo
                     installmentamount.SelectedIndex = 0;
                 }));
                 installmentamount.Visibility = Visibility.Visible;
-                label13.Visibility = Visibility.Visible;
-                label11.Margin = new Thickness(4, 279, 0, 0);
-                textBox6.Margin = new Thickness(38, 281, 122, 0);
-                genderMail.Visibility = Visibility.Hidden;
-                genderFimal.Visibility = Visibility.Visible;
-                genderFimal.Margin = new Thickness(0, 122, 215, 0);
+                amountLabel.Visibility = Visibility.Visible;
+                beneficiaryLabel.Margin = new Thickness(4, 279, 0, 0);
+                beneficiaryTextBox.Margin = new Thickness(38, 281, 122, 0);
+                genderMale.Visibility = Visibility.Hidden;
+                genderFemale.Visibility = Visibility.Visible;
+                genderFemale.Margin = new Thickness(0, 122, 215, 0);
 
             }
             else if (instypeAccident.IsChecked == true)
@@ -187,21 +187,21 @@ namespace Nortevo
                     installmentamount.SelectedIndex = 0;
                 }));
                 installmentamount.Visibility = Visibility.Visible;
-                label13.Visibility = Visibility.Visible;
-                label11.Margin = new Thickness(4, 279, 0, 0);
-                textBox6.Margin = new Thickness(38, 281, 122, 0);
-                genderMail.Visibility = Visibility.Visible;
-                genderFimal.Margin = new Thickness(0, 122, 136, 0);
+                amountLabel.Visibility = Visibility.Visible;
+                beneficiaryLabel.Margin = new Thickness(4, 279, 0, 0);
+                beneficiaryTextBox.Margin = new Thickness(38, 281, 122, 0);
+                genderMale.Visibility = Visibility.Visible;
+                genderFemale.Margin = new Thickness(0, 122, 136, 0);
             }
             else if (instypeHealth.IsChecked == true)
             {
                 instype = 3;
                 installmentamount.Visibility = Visibility.Hidden;
-                label13.Visibility = Visibility.Hidden;
-                textBox6.Margin = new Thickness(38, 251, 122, 0);
-                label11.Margin = new Thickness(4, 248, 0, 0);
-                genderMail.Visibility = Visibility.Visible;
-                genderFimal.Margin = new Thickness(0, 122, 136, 0);
+                amountLabel.Visibility = Visibility.Hidden;
+                beneficiaryTextBox.Margin = new Thickness(38, 251, 122, 0);
+                beneficiaryLabel.Margin = new Thickness(4, 248, 0, 0);
+                genderMale.Visibility = Visibility.Visible;
+                genderFemale.Margin = new Thickness(0, 122, 136, 0);
             }
         }
 
@@ -210,62 +210,62 @@ namespace Nortevo
             if (instype == 0)
             {
                 MessageBox.Show("Insurance Type must need to select", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                genderMail.IsChecked = false;
-                genderFimal.IsChecked = false;
+                genderMale.IsChecked = false;
+                genderFemale.IsChecked = false;
                 return;
             }
-            else if (genderMail.IsChecked == true)
+            else if (genderMale.IsChecked == true)
             {
                 guardian_father.IsChecked = true;
                 guardian = "father";
             }
         }
 
-        private void textBox3_GotFocus(object sender, RoutedEventArgs e)
+        private void ageTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (genderMail.IsChecked == true)
+            if (genderMale.IsChecked == true)
             {
                 gender = "male";
             }
-            else if (genderFimal.IsChecked == true)
+            else if (genderFemale.IsChecked == true)
             {
                 gender = "female";
             }
             else
             {
                 MessageBox.Show("Gender can't be unselecte", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                genderMail.Focus();
+                genderMale.Focus();
                 return;
             }
         }
 
-        private void textBox4_GotFocus(object sender, RoutedEventArgs e)
+        private void phoneTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            age = textBox3.Text;
+            age = ageTextBox.Text;
             if (age == "")
             {
                 MessageBox.Show("Age can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                textBox3.Focus();
+                ageTextBox.Focus();
             }
         }
 
-        private void textBox7_GotFocus(object sender, RoutedEventArgs e)
+        private void addressTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
-            phonenumber = textBox4.Text;
+            phonenumber = phoneTextBox.Text;
             if (phonenumber == "")
             {
                 MessageBox.Show("Phone number can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                textBox4.Focus();
+                phoneTextBox.Focus();
             }
         }
 
         private void textBox5_GotFocus1(object sender, RoutedEventArgs e)
         {
-            string address = textBox7.Text;
+            string address = addressTextBox.Text;
             if (address == "")
             {
                 MessageBox.Show("Adderss can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                textBox7.Focus();
+                addressTextBox.Focus();
                 return;
             }
             else
@@ -274,7 +274,7 @@ namespace Nortevo
                 url_address = url_address.Replace(' ', '+');
             }
         }
-        private void textBox6_GotFocus(object sender, RoutedEventArgs e)
+        private void beneficiaryTextBox_GotFocus(object sender, RoutedEventArgs e)
         {
             
             if (instype != 3)
@@ -291,11 +291,11 @@ namespace Nortevo
                 amount = "";
                 Dispatcher.Invoke(new Action(() =>
                 {
-                    string address = textBox7.Text;
+                    string address = addressTextBox.Text;
                     if (address == "")
                     {
                         MessageBox.Show("Adderss can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                        textBox7.Focus();
+                        addressTextBox.Focus();
                         return;
                     }
                     else
@@ -308,13 +308,13 @@ namespace Nortevo
             }
         }
 
-        private void button3_Click(object sender, RoutedEventArgs e)
+        private void submitButton_Click(object sender, RoutedEventArgs e)
         {
-            ben_Name = textBox6.Text;
+            ben_Name = beneficiaryTextBox.Text;
             if(ben_Name == "")
             {
                 MessageBox.Show("Ben.Name can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                textBox6.Focus();
+                beneficiaryTextBox.Focus();
             }
             else
             {
@@ -506,11 +506,11 @@ namespace Nortevo
 
         private void installmentamount_DropDownClosed(object sender, EventArgs e)
         {
-            string address = textBox7.Text;
+            string address = addressTextBox.Text;
             if (address == "")
             {
                 MessageBox.Show("Adderss can't be Emty", "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
-                textBox7.Focus();
+                addressTextBox.Focus();
                 return;
             }
             else

@@ -165,7 +165,7 @@ namespace Nortevo
         public List<List<object>> TrxData { get; set; }
     }
 
-    public class RootObject2
+    public class QubeeReply
     {
 
         public int status { get; set; }
@@ -191,7 +191,7 @@ namespace Nortevo
         public List<List<object>> TrxData { get; set; }
     }
 
-    public class RootObject3
+    public class StatementReply
     {
 
         public object Date { get; set; }
@@ -229,7 +229,7 @@ namespace Nortevo
     /// status is object here, unlike the other replies, so a string or number both deserialize;
     /// comparing it to an int needs a conversion first.
     /// </summary>
-    public class RootObject4
+    public class RechargeListReply
     {
         public object status { get; set; }
         public object message { get; set; }
@@ -242,7 +242,7 @@ namespace Nortevo
 
 
 
-    public class TrxData2
+    public class PollyBiddutTrxData
     {
         public object user_id { get; set; }
         public object name_of_outlet { get; set; }
@@ -258,18 +258,18 @@ namespace Nortevo
 
     }
 
-    public class RootObject5
+    public class PollyBiddutReply
     {
         public int status { get; set; }
         public object message { get; set; }
-        public List<TrxData2> TrxData { get; set; }
+        public List<PollyBiddutTrxData> TrxData { get; set; }
     }
 
     /// <summary>
     /// totalData, not TrxData, is the key this reply binds to; using the wrong shape for a reply
     /// leaves the list null without an error.
     /// </summary>
-    public class DpdpDescpRootObject
+    public class DpdcDescoRootObject
     {
         public int status { get; set; }
         public object message { get; set; }
@@ -323,7 +323,7 @@ namespace Nortevo
     /// All fields are string, so numeric JSON values such as total_fare or no_of_seats are
     /// converted to text by Json.NET; sums need parsing.
     /// </summary>
-    public class dataobjectrain
+    public class trainTicketData
     {
         public string trx_id { get; set; }
         public string passenger_msisdn { get; set; }
@@ -351,7 +351,7 @@ namespace Nortevo
         /// <summary>
         /// Bound to the key data; null when the reply omits it.
         /// </summary>
-        public List<dataobjectrain> data { get; set; }
+        public List<trainTicketData> data { get; set; }
     }
 
 }

@@ -167,8 +167,8 @@ namespace Nortevo
                     int index = 0;
                     if (status.Equals(200))
                     {
-                        RootObject3 data = JsonConvert.DeserializeObject<RootObject3>(response);
-                        List<RootObject3> ListData = new List<RootObject3>();
+                        StatementReply data = JsonConvert.DeserializeObject<StatementReply>(response);
+                        List<StatementReply> ListData = new List<StatementReply>();
                         while (data.TrxData.Count > index)
                         {
                             object date1 = data.TrxData[index][0];
@@ -178,7 +178,7 @@ namespace Nortevo
                             double balance = Convert.ToDouble(data.TrxData[index][4]);
                             this.Dispatcher.Invoke(new Action(delegate ()
                             {
-                                ListData.Add(new RootObject3() { Date = date1, Details = details, Debit = debit, Credit = credit, Balance = balance });
+                                ListData.Add(new StatementReply() { Date = date1, Details = details, Debit = debit, Credit = credit, Balance = balance });
                             }));
                             index++;
                         }
@@ -255,16 +255,16 @@ namespace Nortevo
                     int index = 0;
                     if (status.Equals(200))
                     {
-                        RootObject2 data = JsonConvert.DeserializeObject<RootObject2>(response);
-                        List<RootObject2> ListData = new List<RootObject2>();
-                        ListData.Add(new RootObject2() { Wimaxid = "0", Wimax = "All" });
+                        QubeeReply data = JsonConvert.DeserializeObject<QubeeReply>(response);
+                        List<QubeeReply> ListData = new List<QubeeReply>();
+                        ListData.Add(new QubeeReply() { Wimaxid = "0", Wimax = "All" });
                         while (data.TrxData.Count > index)
                         {
                             object operatorId = data.TrxData[index][0];
                             object operatorName = data.TrxData[index][1];
                             this.Dispatcher.Invoke(new Action(delegate ()
                             {
-                                ListData.Add(new RootObject2() { Wimaxid = operatorId, Wimax = operatorName });
+                                ListData.Add(new QubeeReply() { Wimaxid = operatorId, Wimax = operatorName });
                                 cmb_status_qubee.ItemsSource = ListData;
                                 cmb_status_qubee.DisplayMemberPath = "Wimax";
                                 cmb_status_qubee.SelectedValuePath = "Wimaxid";
@@ -348,8 +348,8 @@ namespace Nortevo
                     int index = 0;
                     if (resultStatus.Equals(200))
                     {
-                        RootObject2 data = JsonConvert.DeserializeObject<RootObject2>(response);
-                        List<RootObject2> ListData = new List<RootObject2>();
+                        QubeeReply data = JsonConvert.DeserializeObject<QubeeReply>(response);
+                        List<QubeeReply> ListData = new List<QubeeReply>();
                         while (data.TrxData.Count > index)
                         {
                             object serial = data.TrxData[index][0];
@@ -362,7 +362,7 @@ namespace Nortevo
                             object trx_id = data.TrxData[index][8];
                             this.Dispatcher.Invoke(new Action(delegate ()
                             {
-                                ListData.Add(new RootObject2() { Serial = serial, AccountNo = phoneNo, Wimax = operatorName, Conn_type = conn_type, Amount = amount, Time = time, SendStatus = sendStatus, Trx_id = trx_id });
+                                ListData.Add(new QubeeReply() { Serial = serial, AccountNo = phoneNo, Wimax = operatorName, Conn_type = conn_type, Amount = amount, Time = time, SendStatus = sendStatus, Trx_id = trx_id });
                             }));
                             index++;
                         }
@@ -727,7 +727,7 @@ namespace Nortevo
                     int resultStatus = result.status;
                     if (resultStatus.Equals(200))
                     {
-                        RootObject5 data = JsonConvert.DeserializeObject<RootObject5>(response);
+                        PollyBiddutReply data = JsonConvert.DeserializeObject<PollyBiddutReply>(response);
                         this.Dispatcher.Invoke(new Action(delegate ()
                         {
                             PollyReportViewer.Reset();
@@ -933,7 +933,7 @@ namespace Nortevo
                         int status = result.status;
                         if (status.Equals(200))
                         {
-                            DpdpDescpRootObject data = JsonConvert.DeserializeObject<DpdpDescpRootObject>(response);
+                            DpdcDescoRootObject data = JsonConvert.DeserializeObject<DpdcDescoRootObject>(response);
                             this.Dispatcher.Invoke(new Action(delegate ()
                             {
                                 dpdc_descoReportViewer.Reset();

@@ -210,7 +210,7 @@ namespace Nortevo
         #endregion
         private void txt_msisdn_number_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (textBox2.Text.Length > Convert.ToInt32(14))
+            if (mobileTextBox.Text.Length > Convert.ToInt32(14))
             {
                 e.Handled = true;
             }
@@ -535,15 +535,15 @@ namespace Nortevo
 
 
 
-private void button1_Click(object sender, RoutedEventArgs e)
+private void confirmButton_Click(object sender, RoutedEventArgs e)
         {
             listBoxZone.IsEnabled = false;
             listBoxZone2.IsEnabled = false;
             listBoxZone3.IsEnabled = false;
             bording.IsEnabled = false;
-            textBox1.IsEnabled = false;
-            textBox2.IsEnabled = false;
-            button1.IsEnabled = false;
+            nameTextBox.IsEnabled = false;
+            mobileTextBox.IsEnabled = false;
+            confirmButton.IsEnabled = false;
             temprequestfunction(sender, e);
            
         }
@@ -580,8 +580,8 @@ private void button1_Click(object sender, RoutedEventArgs e)
                 this.Dispatcher.Invoke(new Action(() =>
                 {
                     bordingid = Convert.ToString(bording.SelectedValue);
-                    name = textBox1.Text;
-                    mobilenumber = textBox2.Text;
+                    name = nameTextBox.Text;
+                    mobilenumber = mobileTextBox.Text;
                     PanelLoading = true;
                 }));
 
@@ -692,9 +692,9 @@ private void button1_Click(object sender, RoutedEventArgs e)
                     listBoxZone2.IsEnabled = true;
                     listBoxZone3.IsEnabled = true;
                     bording.IsEnabled = true;
-                    textBox1.IsEnabled = true;
-                    textBox2.IsEnabled = true;
-                    button1.IsEnabled = true;
+                    nameTextBox.IsEnabled = true;
+                    mobileTextBox.IsEnabled = true;
+                    confirmButton.IsEnabled = true;
                 }));
                 System.Windows.MessageBox.Show(ed.Message.ToString());
             }
@@ -711,7 +711,7 @@ private void button1_Click(object sender, RoutedEventArgs e)
         public int status { get; set; }
         public object boardingpointdata { get; set; }
         public object boardingpointID { get; set; }
-        public List<TrxData2> TrxData { get; set; }
+        public List<PollyBiddutTrxData> TrxData { get; set; }
     }
 
     public class seatRootObject
@@ -719,6 +719,6 @@ private void button1_Click(object sender, RoutedEventArgs e)
         public object seatname { get; set; }
         public object seattotalamount { get; set; }
 
-        public List<TrxData2> TrxData { get; set; }
+        public List<PollyBiddutTrxData> TrxData { get; set; }
     }
 }

@@ -417,7 +417,7 @@ namespace Nortevo
             }
             if (DestinationCharacter == "")
             {
-                comboBox2.IsHitTestVisible = false;
+                destinationComboBox.IsHitTestVisible = false;
                 traintrainpassenger.IsHitTestVisible = false;
                 traintrainpassenger.IsHitTestVisible = false;
                 SelectTrainComboBox.IsHitTestVisible = false;
@@ -442,7 +442,7 @@ namespace Nortevo
                 }
                 else
                 {
-                    comboBox2.IsHitTestVisible = false;
+                    destinationComboBox.IsHitTestVisible = false;
                     traintrainpassenger.IsHitTestVisible = false;
                     SelectTrainComboBox.IsHitTestVisible = false;
                     trainClassComboBox.IsHitTestVisible = false;
@@ -458,7 +458,7 @@ namespace Nortevo
                 DestinationCharacter = "";
                 MessageBox.Show("Please Select Source Name First", "Warning", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 destinationcharacter.IsHitTestVisible = false;
-                comboBox2.IsHitTestVisible = false;
+                destinationComboBox.IsHitTestVisible = false;
                 traintrainpassenger.IsHitTestVisible = false;
                 SelectTrainComboBox.IsHitTestVisible = false;
                 trainClassComboBox.IsHitTestVisible = false;
@@ -499,7 +499,7 @@ namespace Nortevo
                     }
                     else
                     {
-                        comboBox2.IsHitTestVisible = false;
+                        destinationComboBox.IsHitTestVisible = false;
                         traintrainpassenger.IsHitTestVisible = false;
                         SelectTrainComboBox.IsHitTestVisible = false;
                         trainClassComboBox.IsHitTestVisible = false;
@@ -570,15 +570,15 @@ namespace Nortevo
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 ListData.Add(new RootObjecttrainTicketDestination { companyId = DestinationId, companyName = DestinationName });
-                                comboBox2.IsHitTestVisible = true;
+                                destinationComboBox.IsHitTestVisible = true;
                             }));
                         }
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            comboBox2.ItemsSource = ListData;
-                            comboBox2.DisplayMemberPath = "companyName";
-                            comboBox2.SelectedValuePath = "companyId";
-                            comboBox2.SelectedIndex = 0;
+                            destinationComboBox.ItemsSource = ListData;
+                            destinationComboBox.DisplayMemberPath = "companyName";
+                            destinationComboBox.SelectedValuePath = "companyId";
+                            destinationComboBox.SelectedIndex = 0;
                         }));
                         // With n = 3 destinations, the passenger section's status sits at index 8.
                         int position_status = destinationCounts * 2 + 2;
@@ -666,11 +666,11 @@ namespace Nortevo
             }));
         }
 
-        private void comboBox2_DropDownClosed(object sender, EventArgs e)
+        private void destinationComboBox_DropDownClosed(object sender, EventArgs e)
         {
             // An empty id means the "--Select--" placeholder is selected.
-            trainTicketdestinationName = comboBox2.Text.ToString();
-            trainTicketdestinationId = comboBox2.SelectedValue.ToString();
+            trainTicketdestinationName = destinationComboBox.Text.ToString();
+            trainTicketdestinationId = destinationComboBox.SelectedValue.ToString();
             PanelLoading = true;
             if (trainTicketdestinationId != "")
             {
@@ -705,7 +705,7 @@ namespace Nortevo
                     if (trainTicketpassengerInfonumber == "1")
                     {
                         passengerAgeTextBox.Visibility = Visibility.Visible;
-                        label9.Visibility = Visibility.Visible;
+                        passengerAgeLabel.Visibility = Visibility.Visible;
                     }
                     else
                     {
@@ -713,7 +713,7 @@ namespace Nortevo
                         // "". So a type that needs no age sends an empty age.
                         passengerAgeTextBox.Text = "";
                         passengerAgeTextBox.Visibility = Visibility.Hidden;
-                        label9.Visibility = Visibility.Hidden;
+                        passengerAgeLabel.Visibility = Visibility.Hidden;
                         // If the phone number was already complete, Submit can unlock right away.
                         if (passengerPhoneNumber.Length == 11)
                         {
@@ -736,7 +736,7 @@ namespace Nortevo
                     passengerAgeTextBox.IsHitTestVisible = false;
                     passengerAgeTextBox.Text = null;
                     passengerAgeTextBox.Visibility = Visibility.Hidden;
-                    label9.Visibility = Visibility.Hidden;
+                    passengerAgeLabel.Visibility = Visibility.Hidden;
                     train_submite.IsHitTestVisible = false;
                 }
 
@@ -1153,9 +1153,9 @@ namespace Nortevo
                             amountTextBox.Text = urlOutputArray[2].ToString().Trim();
                             trxId = urlOutputArray[1].ToString().Trim();
                             CencelButton.Visibility = Visibility.Visible;
-                            BuyTicketbutton1.Visibility = Visibility.Visible;
+                            BuyTicketButton.Visibility = Visibility.Visible;
                             CencelButton.IsHitTestVisible = true;
-                            BuyTicketbutton1.IsHitTestVisible = true;
+                            BuyTicketButton.IsHitTestVisible = true;
                         }));
 
                     }
@@ -1208,7 +1208,7 @@ namespace Nortevo
             trainTicketfrom.Close();
         }
 
-        private void BuyTicketbutton1_Click(object sender, RoutedEventArgs e)
+        private void BuyTicketButton_Click(object sender, RoutedEventArgs e)
         {
             // An empty trxId means no quote has succeeded in this window.
             if (trxId != "")
