@@ -97,12 +97,12 @@ namespace Nortevo
                 if (outputData != "")
                 {
                     string[] urlOutputArray = outputData.Split('@');
-                    if (urlOutputArray[0].ToString() == "200")
+                    if (urlOutputArray[0] == "200")
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            id = urlOutputArray[2].ToString();
-                            retailer_code = urlOutputArray[3].ToString();
+                            id = urlOutputArray[2];
+                            retailer_code = urlOutputArray[3];
                             success_lb.Text = "Login Successfull.........";
                             top_up_panel top_Up_Panel = new top_up_panel(username, password,id, retailer_code);
                             top_Up_Panel.Show();
@@ -111,9 +111,9 @@ namespace Nortevo
                             this.Close();
                         }));
                     }
-                    else if (urlOutputArray[0].ToString() == "316")
+                    else if (urlOutputArray[0] == "316")
                     {
-                        MessageBoxResult dr = MessageBox.Show(urlOutputArray[1].ToString() + ".\n Want to register", "PelroLor", MessageBoxButton.YesNo);
+                        MessageBoxResult dr = MessageBox.Show(urlOutputArray[1] + ".\n Want to register", "PelroLor", MessageBoxButton.YesNo);
                         switch (dr)
                         {
                             case MessageBoxResult.Yes:
@@ -125,7 +125,7 @@ namespace Nortevo
                                     string[] macUpdateurlOutputArray = outputData.Split('@');
                                     this.Dispatcher.Invoke(new Action(() =>
                                     {
-                                        success_lb.Text = macUpdateurlOutputArray[1].ToString();
+                                        success_lb.Text = macUpdateurlOutputArray[1];
                                     }));
                                 }
                                 else
@@ -145,7 +145,7 @@ namespace Nortevo
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            success_lb.Text = urlOutputArray[1].ToString();
+                            success_lb.Text = urlOutputArray[1];
                         }));
                     }
 
@@ -174,7 +174,7 @@ namespace Nortevo
             }
             catch (Exception ee)
             {
-                MessageBox.Show(ee.Message.ToString());
+                MessageBox.Show(ee.Message);
                 this.Dispatcher.Invoke(new Action(() =>
                 {
 

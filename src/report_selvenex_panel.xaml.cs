@@ -223,7 +223,7 @@ namespace Nortevo
                     PanelLoading = false;
                     btn_statement.IsEnabled = true;
                 }));
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -293,7 +293,7 @@ namespace Nortevo
                 {
                     PanelLoading = false;
                 }));
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -406,7 +406,7 @@ namespace Nortevo
                     TopupReportViewer2.Reset();
                     PanelLoading = false;
                     btn_q_search_trx.IsEnabled = true;
-                    MessageBox.Show(ex.Message.ToString());
+                    MessageBox.Show(ex.Message);
                 }));
             }
         }
@@ -503,7 +503,7 @@ namespace Nortevo
                     PanelLoading = false;
                     Close();
                 }));
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -620,7 +620,7 @@ namespace Nortevo
                     PanelLoading = false;
                     btn_search_trx.IsEnabled = true;
                 }));
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -680,7 +680,7 @@ namespace Nortevo
                 {
                     btn_update_pass.IsEnabled = true;
                     PanelLoading = false;
-                    MessageBox.Show(ex.Message.ToString());
+                    MessageBox.Show(ex.Message);
                 }));
             }
         }
@@ -771,7 +771,7 @@ namespace Nortevo
                     PanelLoading = false;
                     btn_polly_biddyut_report.IsEnabled = true;
                 }));
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -263,7 +263,7 @@ namespace Nortevo
                 if (urlOutput != "")
                 {
                     string[] urlOutputArray = urlOutput.Split('@');
-                    if (urlOutputArray[0].ToString().Trim() == "200")
+                    if (urlOutputArray[0].Trim() == "200")
                     {
                         int optioncount = Convert.ToInt32(urlOutputArray[1]);
                         List<boardingpointdataRootObject> ListData = new List<boardingpointdataRootObject>();
@@ -290,7 +290,7 @@ namespace Nortevo
                     }
                     else
                     {
-                        var message = urlOutputArray[1].ToString().Trim();
+                        var message = urlOutputArray[1].Trim();
                         this.Dispatcher.Invoke(new Action(() =>
                         {
                             System.Windows.MessageBox.Show(message, "Error", System.Windows.MessageBoxButton.OK, MessageBoxImage.Error);
@@ -317,7 +317,7 @@ namespace Nortevo
                 {
                     PanelLoading = false;
                 }));
-                System.Windows.MessageBox.Show(ed.Message.ToString());
+                System.Windows.MessageBox.Show(ed.Message);
             }
         }
 
@@ -365,7 +365,7 @@ namespace Nortevo
             {
                 TheList.Add(new BoolStringClass()
                 {
-                    TheText = urlOutputArray[3 + (3 * (i - 1))].ToString().Trim(),
+                    TheText = urlOutputArray[3 + (3 * (i - 1))].Trim(),
                     TheValue = i,
                 });
             }
@@ -388,7 +388,7 @@ namespace Nortevo
             {
                 TheList1.Add(new BoolStringClass()
                 {
-                    TheText1 = urlOutputArray[3 + (3 * (i - 1))].ToString().Trim(),
+                    TheText1 = urlOutputArray[3 + (3 * (i - 1))].Trim(),
                     TheValue1 = i,
                 });
             }
@@ -411,7 +411,7 @@ namespace Nortevo
             {
                 TheList2.Add(new BoolStringClass()
                 {
-                    TheText2 = urlOutputArray[3 + (3 * (i - 1))].ToString().Trim(),
+                    TheText2 = urlOutputArray[3 + (3 * (i - 1))].Trim(),
                     TheValue2 = i,
                 });
             }
@@ -592,7 +592,7 @@ private void confirmButton_Click(object sender, RoutedEventArgs e)
                 if (urlOutput2 != "")
                 {
                     string[] urlOutputArray = urlOutput2.Split('@');
-                    if (urlOutputArray[0].ToString().Trim() == "200")
+                    if (urlOutputArray[0].Trim() == "200")
                     {
                         string tiketnum = urlOutputArray[1];
                         string totalfare = urlOutputArray[2];
@@ -603,20 +603,20 @@ private void confirmButton_Click(object sender, RoutedEventArgs e)
                         if (urlOutput3 != "")
                         {
                             string[] urlOutputArray2 = urlOutput3.Split('@');
-                            if (urlOutputArray2[0].ToString().Trim() == "200")
+                            if (urlOutputArray2[0].Trim() == "200")
                             {
-                                var tiketnum2 = urlOutputArray2[1].ToString().Trim();
-                                var pinnumber = urlOutputArray2[2].ToString().Trim();
-                                var from = urlOutputArray2[3].ToString().Trim();
-                                var boardingpoint = urlOutputArray2[4].ToString().Trim();
-                                var to = urlOutputArray2[5].ToString().Trim();
-                                var dropingpoint = urlOutputArray2[6].ToString().Trim();
-                                var buscompanyid = urlOutputArray2[7].ToString().Trim();
-                                var buscompanyname = urlOutputArray2[8].ToString().Trim();
-                                var JDate = urlOutputArray2[9].ToString().Trim();
-                                var seat = urlOutputArray2[10].ToString().Trim();
-                                var ticketdate = urlOutputArray2[11].ToString().Trim();
-                                var TotalAmount = urlOutputArray2[15].ToString().Trim();
+                                var tiketnum2 = urlOutputArray2[1].Trim();
+                                var pinnumber = urlOutputArray2[2].Trim();
+                                var from = urlOutputArray2[3].Trim();
+                                var boardingpoint = urlOutputArray2[4].Trim();
+                                var to = urlOutputArray2[5].Trim();
+                                var dropingpoint = urlOutputArray2[6].Trim();
+                                var buscompanyid = urlOutputArray2[7].Trim();
+                                var buscompanyname = urlOutputArray2[8].Trim();
+                                var JDate = urlOutputArray2[9].Trim();
+                                var seat = urlOutputArray2[10].Trim();
+                                var ticketdate = urlOutputArray2[11].Trim();
+                                var TotalAmount = urlOutputArray2[15].Trim();
 
                                 string d = "Ticket Number: " + tiketnum2 + "\nPin Number: " + pinnumber + "\nForm: " + from + "\nBording Point: " + boardingpoint + "\nTo: " + to + "\nDroping Point: " + dropingpoint + "\nBus Company: " + buscompanyid + "\n" + buscompanyname + "\nTotal Amount: " + TotalAmount;
 
@@ -654,14 +654,14 @@ private void confirmButton_Click(object sender, RoutedEventArgs e)
                         {
                            
                             PanelLoading = false;
-                            var message = urlOutputArray[1].ToString().Trim();
+                            var message = urlOutputArray[1].Trim();
                             if(message== "insufficient balance")
                             {
                                 MessageBox.Show("Technical fault", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                             else
                             {
-                                MessageBox.Show(urlOutputArray[1].ToString().Trim(), "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                                MessageBox.Show(urlOutputArray[1].Trim(), "Error", MessageBoxButton.OK, MessageBoxImage.Warning);
                             }
                            
                             Close();
@@ -696,7 +696,7 @@ private void confirmButton_Click(object sender, RoutedEventArgs e)
                     mobileTextBox.IsEnabled = true;
                     confirmButton.IsEnabled = true;
                 }));
-                System.Windows.MessageBox.Show(ed.Message.ToString());
+                System.Windows.MessageBox.Show(ed.Message);
             }
 
         }

@@ -22,23 +22,23 @@ namespace Nortevo
         {
             InitializeComponent();
            
-            StationFrom.Content = urlOutputArray[1].ToString().Trim();
-            StationTo.Content = urlOutputArray[2].ToString().Trim();
-            JourneyDate.Content = urlOutputArray[3].ToString().Trim();
-            DepartureTime.Content = urlOutputArray[5].ToString().Trim();
-            TicketCollectBefore.Content = urlOutputArray[4].ToString().Trim();
-            TrainName.Content = urlOutputArray[6].ToString().Trim();
-            TrainNo.Content = urlOutputArray[7].ToString().Trim();
-            trainCoach.Content = urlOutputArray[8].ToString().Trim();
-            SeatNo.Content = urlOutputArray[9].ToString().Trim();
-            PNR.Content = urlOutputArray[17].ToString().Trim();
-            transactionId.Content = urlOutputArray[10].ToString().Trim();
-            TrainTrxId.Content = urlOutputArray[11].ToString().Trim();
-            BaseFare.Content = urlOutputArray[12].ToString().Trim();
-            TotalFare.Content = urlOutputArray[13].ToString().Trim();
-            ServiceCharge.Content = urlOutputArray[14].ToString().Trim();
-            TotalTicketFare.Content = urlOutputArray[15].ToString().Trim();
-            MobileNumber.Content = urlOutputArray[16].ToString().Trim();
+            StationFrom.Content = urlOutputArray[1].Trim();
+            StationTo.Content = urlOutputArray[2].Trim();
+            JourneyDate.Content = urlOutputArray[3].Trim();
+            DepartureTime.Content = urlOutputArray[5].Trim();
+            TicketCollectBefore.Content = urlOutputArray[4].Trim();
+            TrainName.Content = urlOutputArray[6].Trim();
+            TrainNo.Content = urlOutputArray[7].Trim();
+            trainCoach.Content = urlOutputArray[8].Trim();
+            SeatNo.Content = urlOutputArray[9].Trim();
+            PNR.Content = urlOutputArray[17].Trim();
+            transactionId.Content = urlOutputArray[10].Trim();
+            TrainTrxId.Content = urlOutputArray[11].Trim();
+            BaseFare.Content = urlOutputArray[12].Trim();
+            TotalFare.Content = urlOutputArray[13].Trim();
+            ServiceCharge.Content = urlOutputArray[14].Trim();
+            TotalTicketFare.Content = urlOutputArray[15].Trim();
+            MobileNumber.Content = urlOutputArray[16].Trim();
         }
 
         /// <summary>

@@ -273,7 +273,7 @@ namespace Nortevo
         /// </summary>
         private void location_GotFocus(object sender, RoutedEventArgs e)
         {
-            string coustomerNo = dpdcCoustomerNo.Text.ToString();
+            string coustomerNo = dpdcCoustomerNo.Text;
             if (coustomerNo != "")
             {
                 this.location.Focus();
@@ -286,7 +286,7 @@ namespace Nortevo
         }
         private void dpdcPayerMBL_GotFocus(object sender, RoutedEventArgs e)
         {
-            string location = this.location.Text.ToString();
+            string location = this.location.Text;
             if (location != "")
             {
                 this.dpdcPayerMBL.Focus();

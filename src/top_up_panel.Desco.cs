@@ -173,10 +173,10 @@ namespace Nortevo
             string Amount = "";
             string TrxId = "";
 
-            PayerMblnumber = descoPayerMblnumber.Text.ToString();
-            BillNo = descoBillNotextBox.Text.ToString();
-            Amount = descoBillAmount.Text.ToString();
-            TrxId = descoTrxId.Text.ToString();
+            PayerMblnumber = descoPayerMblnumber.Text;
+            BillNo = descoBillNotextBox.Text;
+            Amount = descoBillAmount.Text;
+            TrxId = descoTrxId.Text;
             if (PayerMblnumber != "" && BillNo != "" && Amount != "" && TrxId != "")
             {
 
@@ -224,10 +224,10 @@ namespace Nortevo
                 Dispatcher.Invoke(new Action(() =>
                 {
                     PanelLoading = true;
-                    PayerMblnumber = descoPayerMblnumber.Text.ToString();
-                    BillNo = descoBillNotextBox.Text.ToString();
-                    Amount = descoBillAmount.Text.ToString();
-                    TrxId = descoTrxId.Text.ToString();
+                    PayerMblnumber = descoPayerMblnumber.Text;
+                    BillNo = descoBillNotextBox.Text;
+                    Amount = descoBillAmount.Text;
+                    TrxId = descoTrxId.Text;
                 }));
                 if (PayerMblnumber != "" && BillNo != "" && Amount != "" && TrxId != "")
                 {

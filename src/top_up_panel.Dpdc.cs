@@ -232,10 +232,10 @@ namespace Nortevo
             this.Dispatcher.Invoke((Action)(() =>
             {
                 PanelLoading = true;
-                string dpdcCustomerNumber = dpdcCoustomerNo.Text.ToString();
-                 string locations = location.Text.ToString();
-                 string dpdcPayerMobileNumber = dpdcPayerMBL.Text.ToString();
-                 string dpdcAmount = amountTextBox.Text.ToString();
+                string dpdcCustomerNumber = dpdcCoustomerNo.Text;
+                 string locations = location.Text;
+                 string dpdcPayerMobileNumber = dpdcPayerMBL.Text;
+                 string dpdcAmount = amountTextBox.Text;
             }));
 
             // Hides the enquiry, submit and back buttons so the same bill cannot be submitted
@@ -404,7 +404,7 @@ namespace Nortevo
         private void descoPayerMblnumber_GotFocus(object sender, RoutedEventArgs e)
         {
             string descoCustomerNo = "";
-            descoCustomerNo = descoBillNotextBox.Text.ToString();
+            descoCustomerNo = descoBillNotextBox.Text;
             if(descoCustomerNo != "")
             {
                 descoPayerMblnumber.Focus();
@@ -426,15 +426,15 @@ namespace Nortevo
             if (dpdcbillPay.IsBusy) return;
             string payerNumber = "";
             string descoCustomerNo = "";
-            payerNumber = descoPayerMblnumber.Text.ToString();
-            descoCustomerNo = descoBillNotextBox.Text.ToString();
+            payerNumber = descoPayerMblnumber.Text;
+            descoCustomerNo = descoBillNotextBox.Text;
             if(descoCustomerNo != "")
             {
                 if(payerNumber != "")
                 {
                     // Only the length is checked. The count includes any character, so a
                     // 10-character entry is rejected and 11 or more pass.
-                    if(descoPayerMblnumber.Text.ToString().Length < 11)
+                    if(descoPayerMblnumber.Text.Length < 11)
                     {
                         MessageBox.Show("Payer Mobile No Can Not Be Less Than 11 Digit.");
                         descoPayerMblnumber.Focus();

@@ -109,7 +109,7 @@ namespace Nortevo
                         }
                         catch (Exception err)
                         {
-                            MessageBox.Show("Error:" + err.Message.ToString());
+                            MessageBox.Show("Error:" + err.Message);
                             status = false;
                         }
                     }));

@@ -91,7 +91,7 @@ namespace Nortevo
         /// </summary>
         private void Polly_confirmaccnumber_GotFocus(object sender, RoutedEventArgs e)
         {
-            string account_number = polly_accountnumber.Text.ToString();
+            string account_number = polly_accountnumber.Text;
 
             if (account_number == "")
             {
@@ -106,7 +106,7 @@ namespace Nortevo
 
         private void Polly_billAmount_GotFocus(object sender, RoutedEventArgs e)
         {
-            string billnumber = polly_bill_pay_number.Text.ToString();
+            string billnumber = polly_bill_pay_number.Text;
 
             if (billnumber == "")
             {
@@ -121,7 +121,7 @@ namespace Nortevo
 
         private void beximco_billAmount_GotFocus(object sender, RoutedEventArgs e)
         {
-            string accno = beximco_account_number.Text.ToString();
+            string accno = beximco_account_number.Text;
 
             if (accno=="")
             {
@@ -143,8 +143,8 @@ namespace Nortevo
         /// </summary>
         private void coustinername_GotFocus(object sender, RoutedEventArgs e)
         {
-            string polly_accntnumbr = polly_accountnumber.Text.ToString();
-            string polly_cfmaccntnmbr = Polly_confirmaccnumber.Text.ToString();
+            string polly_accntnumbr = polly_accountnumber.Text;
+            string polly_cfmaccntnmbr = Polly_confirmaccnumber.Text;
 
             if (polly_accntnumbr != "")
             {
@@ -185,9 +185,9 @@ namespace Nortevo
         private void coustomerphonenumber_GotFocus(object sender, RoutedEventArgs e)
         {
 
-            string customer_name = pollycoustinername.Text.ToString();
-            string polly_accntnumbr = polly_accountnumber.Text.ToString();
-            string polly_cfmaccntnmbr = Polly_confirmaccnumber.Text.ToString();
+            string customer_name = pollycoustinername.Text;
+            string polly_accntnumbr = polly_accountnumber.Text;
+            string polly_cfmaccntnmbr = Polly_confirmaccnumber.Text;
 
 
             if(polly_accntnumbr != "")
@@ -229,10 +229,10 @@ namespace Nortevo
         /// </summary>
         private void pollyRegister_Click(object sender, RoutedEventArgs e)
         {
-            string polly_accntnumbr = polly_accountnumber.Text.ToString();
-            string polly_cfmaccntnmbr = Polly_confirmaccnumber.Text.ToString();
-            string customer_name = pollycoustinername.Text.ToString();
-            string customer_number = coustomerphonenumber.Text.ToString();
+            string polly_accntnumbr = polly_accountnumber.Text;
+            string polly_cfmaccntnmbr = Polly_confirmaccnumber.Text;
+            string customer_name = pollycoustinername.Text;
+            string customer_number = coustomerphonenumber.Text;
 
             string operationtype = "registration";
 
@@ -393,23 +393,23 @@ namespace Nortevo
                 // Each cell is set to text format before its value is written. Without this, Excel
                 // would treat "01700000001" as a number and drop the leading zero.
                 xlWorkSheet.get_Range("A1", Type.Missing).NumberFormat = "@";
-                xlWorkSheet.get_Range("A1", Type.Missing).FormulaLocal = "01700000001".ToString();
+                xlWorkSheet.get_Range("A1", Type.Missing).FormulaLocal = "01700000001";
                 xlWorkSheet.get_Range("B1", Type.Missing).NumberFormat = "@";
                 xlWorkSheet.get_Range("B1", Type.Missing).FormulaLocal = "prepaid";
                 xlWorkSheet.get_Range("C1", Type.Missing).NumberFormat = "@";
-                xlWorkSheet.get_Range("C1", Type.Missing).FormulaLocal = "100".ToString();
+                xlWorkSheet.get_Range("C1", Type.Missing).FormulaLocal = "100";
 
                 xlWorkSheet.get_Range("A2", Type.Missing).NumberFormat = "@";
-                xlWorkSheet.get_Range("A2", Type.Missing).FormulaLocal = "01700000002".ToString();
+                xlWorkSheet.get_Range("A2", Type.Missing).FormulaLocal = "01700000002";
                 xlWorkSheet.get_Range("B2", Type.Missing).NumberFormat = "@";
                 xlWorkSheet.get_Range("B2", Type.Missing).FormulaLocal = "postpaid";
                 xlWorkSheet.get_Range("C2", Type.Missing).NumberFormat = "@";
-                xlWorkSheet.get_Range("C2", Type.Missing).FormulaLocal = "100".ToString();
+                xlWorkSheet.get_Range("C2", Type.Missing).FormulaLocal = "100";
 
             }
             catch (Exception ex1)
             {
-                MessageBox.Show(ex1.Message.ToString());
+                MessageBox.Show(ex1.Message);
             }
         }
 

@@ -22,15 +22,15 @@ namespace Nortevo
         private void dpdcEnquiry_Click(object sender, RoutedEventArgs e) {
             if (dpdcbillPay.IsBusy) return;
 
-            string customerMobile = dpdcPayerMBL.Text.ToString();
-            string coNo = dpdcCoustomerNo.Text.ToString();
-            string location_no = location.Text.ToString();
+            string customerMobile = dpdcPayerMBL.Text;
+            string coNo = dpdcCoustomerNo.Text;
+            string location_no = location.Text;
 
             if (dpdcBillyear != null && dpdcBillmonth != null) {
                 if (coNo != "") {
                     if (location_no != "") {
                         if (customerMobile != "") {
-                            if (dpdcPayerMBL.Text.ToString().Length < 11)
+                            if (dpdcPayerMBL.Text.Length < 11)
                             {
                                 System.Windows.MessageBox.Show("Payer Mobile No Can Not Be Less Than 11 Digit.");
                                 dpdcPayerMBL.Focus();
@@ -190,8 +190,8 @@ namespace Nortevo
         private void wasaEnquiry_Click(object sender, RoutedEventArgs e)
         {
             if (wasaBillPay.IsBusy) return;
-            string customerMobile = wasaCoustomerMobileNo.Text.ToString();
-            string coNo = wasaCoustomerNo.Text.ToString();
+            string customerMobile = wasaCoustomerMobileNo.Text;
+            string coNo = wasaCoustomerNo.Text;
           
             if (coNo != "")
             {
@@ -199,7 +199,7 @@ namespace Nortevo
                 {
                     // This check counts characters, not digits. "0171234567x" passes, and any
                     // length of 11 or more is accepted.
-                    if (wasaCoustomerMobileNo.Text.ToString().Length < 11)
+                    if (wasaCoustomerMobileNo.Text.Length < 11)
                     {
                         System.Windows.MessageBox.Show("Payer Mobile No Can Not Be Less Than 11 Digit.");
                         wasaCoustomerMobileNo.Focus();
@@ -238,15 +238,15 @@ namespace Nortevo
         private void westZoneEnquiry_Click(object sender, RoutedEventArgs e)
         {
             if (wasaBillPay.IsBusy) return;
-            string coNo = westZoneCoustomerNumber.Text.ToString();
-            string customerMobile = westZoneCoustomerMobileNo.Text.ToString();
+            string coNo = westZoneCoustomerNumber.Text;
+            string customerMobile = westZoneCoustomerMobileNo.Text;
             if (westZoneYear != "" && westZoneBillMonth != "")
             {
                 if (coNo != "")
                 {
                     if (customerMobile != "")
                     {
-                        if (westZoneCoustomerMobileNo.Text.ToString().Length < 11)
+                        if (westZoneCoustomerMobileNo.Text.Length < 11)
                         {
                             System.Windows.MessageBox.Show("Payer Mobile No Can Not Be Less Than 11 Digit.");
                             westZoneCoustomerMobileNo.Focus();

@@ -94,7 +94,7 @@ namespace Nortevo
                             qubeePayButton.IsEnabled = true;
                             account_no.Focus();
                             PanelLoading = false;
-                            System.Windows.MessageBox.Show(ex.Message.ToString());
+                            System.Windows.MessageBox.Show(ex.Message);
                         }));
 
             }
@@ -396,7 +396,7 @@ namespace Nortevo
                                 fileBrowse.IsEnabled = true;
                                 FileNameTextBox.Text = "";
                                 PanelLoading = false;
-                                System.Windows.MessageBox.Show("Errror:Please Attach Correct File \n" + ex.Message.ToString());
+                                System.Windows.MessageBox.Show("Errror:Please Attach Correct File \n" + ex.Message);
 
                             }));
                             

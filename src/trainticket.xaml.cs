@@ -290,7 +290,7 @@ namespace Nortevo
                     String[] urlOutputArray = urlOutput.Split('@');
                     // Any status other than "200" puts the error text in [1], and the window
                     // closes.
-                    if (urlOutputArray[0].ToString().Trim() == "200")
+                    if (urlOutputArray[0].Trim() == "200")
                     {
 
 
@@ -325,7 +325,7 @@ namespace Nortevo
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            String status = urlOutputArray[1].ToString().Trim();
+                            String status = urlOutputArray[1].Trim();
                             MessageBox.Show(status, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                             trainTicketfrom.Close();
                         }));
@@ -353,7 +353,7 @@ namespace Nortevo
                     this.PanelLoading = false;
                     trainticketBox.IsEnabled = true;
                 }));
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
 
@@ -393,7 +393,7 @@ namespace Nortevo
                     {
                         PanelLoading = false;
                     }));
-                    MessageBox.Show(error.Message.ToString());
+                    MessageBox.Show(error.Message);
                 }
             }
             else
@@ -486,7 +486,7 @@ namespace Nortevo
                 }
                 else
                 {
-                    DestinationCharacter = destinationcharacter.Text.ToString();
+                    DestinationCharacter = destinationcharacter.Text;
                     // Any length other than 3 locks every later control, so the chain restarts
                     // after any edit.
                     if (DestinationCharacter.Length == 3)
@@ -553,7 +553,7 @@ namespace Nortevo
                 if (urlOutput != "")
                 {
                     String[] urlOutputArray = urlOutput.Split('@');
-                    if (urlOutputArray[0].ToString().Trim() == "200")
+                    if (urlOutputArray[0].Trim() == "200")
                     {
 
 
@@ -582,7 +582,7 @@ namespace Nortevo
                         }));
                         // With n = 3 destinations, the passenger section's status sits at index 8.
                         int position_status = destinationCounts * 2 + 2;
-                        if (urlOutputArray[position_status].ToString().Trim() == "200")
+                        if (urlOutputArray[position_status].Trim() == "200")
                         {
                             int passengerCount_position = position_status + 1;
                             int passengerCount = Convert.ToInt32(urlOutputArray[passengerCount_position]);
@@ -620,7 +620,7 @@ namespace Nortevo
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 this.PanelLoading = false;
-                                String status = urlOutputArray[position_status + 1].ToString().Trim();
+                                String status = urlOutputArray[position_status + 1].Trim();
                                 MessageBox.Show(status, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                                 trainTicketfrom.Close();
                             }));
@@ -631,7 +631,7 @@ namespace Nortevo
                         this.Dispatcher.Invoke(new Action(() =>
                         {
                             this.PanelLoading = false;
-                            String status = urlOutputArray[1].ToString().Trim();
+                            String status = urlOutputArray[1].Trim();
                             MessageBox.Show(status, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                             trainTicketfrom.Close();
                         }));
@@ -655,7 +655,7 @@ namespace Nortevo
                 {
                     this.PanelLoading = false;
                 }));
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
             // Runs on both the success and the exception path and re-enables the form. After a
             // Close above, it acts on a closed window.
@@ -779,7 +779,7 @@ namespace Nortevo
                 }
                 else
                 {
-                    passengerAge = passengerAgeTextBox.Text.ToString();
+                    passengerAge = passengerAgeTextBox.Text;
                     // Exactly two digits are required. With MaxLength 2, "7" keeps Submit locked,
                     // "07" unlocks it, and ages of 100 or more cannot be entered.
                     if (passengerAge.Length == 2)
@@ -810,7 +810,7 @@ namespace Nortevo
 
                 // KeyDown runs before the key lands, so an age still being typed has fewer than two
                 // digits here; only a longer one resets the later steps.
-                passengerAge = passengerAgeTextBox.Text.ToString();
+                passengerAge = passengerAgeTextBox.Text;
                 int totalValues = passengerAge.Count();
                 if (passengerAge.Length <= 2)
                 {
@@ -874,7 +874,7 @@ namespace Nortevo
                 {
                     String[] urlOutputArray = urlOutput.Split('@');
 
-                    if (urlOutputArray[0].ToString().Trim() == "200")
+                    if (urlOutputArray[0].Trim() == "200")
                     {
 
 
@@ -932,7 +932,7 @@ namespace Nortevo
                             this.Dispatcher.Invoke(new Action(() =>
                             {
                                 this.PanelLoading = false;
-                                String status = urlOutputArray[trainclassstatusposition + 1].ToString().Trim();
+                                String status = urlOutputArray[trainclassstatusposition + 1].Trim();
                                 MessageBox.Show(status, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                                 trainTicketfrom.Close();
                             }));
@@ -944,7 +944,7 @@ namespace Nortevo
                         this.Dispatcher.Invoke(new Action(() =>
                         {
                             this.PanelLoading = false;
-                            String status = urlOutputArray[1].ToString().Trim();
+                            String status = urlOutputArray[1].Trim();
                             MessageBox.Show(status, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                             trainTicketfrom.Close();
                         }));
@@ -957,7 +957,7 @@ namespace Nortevo
                 {
                     this.PanelLoading = false;
                 }));
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
             this.Dispatcher.Invoke(new Action(() =>
             {
@@ -1047,7 +1047,7 @@ namespace Nortevo
                 }
                 else
                 {
-                    passengerPhoneNumber = phoneNumberTextBox.Text.ToString();
+                    passengerPhoneNumber = phoneNumberTextBox.Text;
                     if (passengerPhoneNumber.Length == 11)
                     {
                         // For passenger types that need an age, Submit waits for
@@ -1141,7 +1141,7 @@ namespace Nortevo
                     String[] urlOutputArray = urlOutput.Split('@');
 
 
-                    if (urlOutputArray[0].ToString().Trim() == "200")
+                    if (urlOutputArray[0].Trim() == "200")
                     {
 
                         this.Dispatcher.Invoke(new Action(() =>
@@ -1150,8 +1150,8 @@ namespace Nortevo
                             amountTextBox.Visibility = Visibility.Visible;
                             TicketPriceLabel.Visibility = Visibility.Visible;
                             // The fare text is shown exactly as returned, trimmed only.
-                            amountTextBox.Text = urlOutputArray[2].ToString().Trim();
-                            trxId = urlOutputArray[1].ToString().Trim();
+                            amountTextBox.Text = urlOutputArray[2].Trim();
+                            trxId = urlOutputArray[1].Trim();
                             CencelButton.Visibility = Visibility.Visible;
                             BuyTicketButton.Visibility = Visibility.Visible;
                             CencelButton.IsHitTestVisible = true;
@@ -1169,7 +1169,7 @@ namespace Nortevo
                             // A refused quote keeps the window open with the message shown. The
                             // message box shares its position with the price box, and only Cancel
                             // is offered.
-                            messageTextBox.Text = urlOutputArray[1].ToString().Trim();
+                            messageTextBox.Text = urlOutputArray[1].Trim();
                             CencelButton.Visibility = Visibility.Visible;
                             CencelButton.IsHitTestVisible = true;
 
@@ -1199,7 +1199,7 @@ namespace Nortevo
                     trainticketBox.IsEnabled = true;
                     train_submite.Visibility = Visibility.Visible;
                 }));
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
 
@@ -1260,7 +1260,7 @@ namespace Nortevo
                 if (urlOutput != "")
                 {
                     String[] urlOutputArray = urlOutput.Split('@');
-                    if (urlOutputArray[0].ToString().Trim() == "200")
+                    if (urlOutputArray[0].Trim() == "200")
                     {
 
                         this.Dispatcher.Invoke(new Action(() =>
@@ -1290,7 +1290,7 @@ namespace Nortevo
                         // window. A new ticket needs a new window.
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            String status = urlOutputArray[1].ToString().Trim();
+                            String status = urlOutputArray[1].Trim();
                             MessageBox.Show(status, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                             trainTicketfrom.Close();
                         }));
@@ -1319,7 +1319,7 @@ namespace Nortevo
                     this.PanelLoading = false;
                     trainticketBox.IsEnabled = true;
                 }));
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
     }
