@@ -381,20 +381,17 @@ namespace Nortevo
 
         public string PostForm(string url, string postdata)
         {
-            string POSTURL = url;
-            HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(POSTURL);
+            HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(url);
             webRequest.Method = "POST";
             webRequest.ContentType = "application/x-www-form-urlencoded";
-            string parsedContent = postdata;
-            byte[] postByteArray = Encoding.UTF8.GetBytes(parsedContent);
+            byte[] postByteArray = Encoding.UTF8.GetBytes(postdata);
             using (Stream postStream = webRequest.GetRequestStream())
                 postStream.Write(postByteArray, 0, postByteArray.Length);
             using (WebResponse webresponse = webRequest.GetResponse())
             using (Stream answer = webresponse.GetResponseStream())
             using (StreamReader _answer = new StreamReader(answer))
             {
-                String postjsonURLResult = _answer.ReadToEnd();
-                return postjsonURLResult;
+                return _answer.ReadToEnd();
             }
         }
 

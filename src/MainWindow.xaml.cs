@@ -199,16 +199,11 @@ namespace Nortevo
         }
         public string PostForm(string url, string postdata)
         {
-            string webAddr = url;
-
-            var httpWebRequest = (HttpWebRequest)WebRequest.Create(webAddr);
+            var httpWebRequest = (HttpWebRequest)WebRequest.Create(url);
             httpWebRequest.Method = "POST";
             httpWebRequest.ContentType = "application/x-www-form-urlencoded";
 
-            string urlEncodedData = postdata;
-
-
-            var charsData = System.Text.Encoding.UTF8.GetBytes(urlEncodedData);
+            var charsData = System.Text.Encoding.UTF8.GetBytes(postdata);
             using (var stream = httpWebRequest.GetRequestStream())
                 stream.Write(charsData, 0, charsData.Length);
 
@@ -216,8 +211,7 @@ namespace Nortevo
             using (var responseStream = httpResponse.GetResponseStream())
             using (StreamReader streamReader = new StreamReader(responseStream))
             {
-                string urlData = streamReader.ReadToEnd();
-                return urlData;
+                return streamReader.ReadToEnd();
             }
         }
         private void image1_ImageFailed(object sender, ExceptionRoutedEventArgs e)

@@ -140,23 +140,19 @@ namespace Nortevo
         /// </summary>
         public string PostForm(string url, string postdata)
         {
-            string URIs = url;
-
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(URIs);
+            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
             req.Method = "POST";
             req.ContentType = "application/x-www-form-urlencoded";
 
 
-            string URIPostData = postdata;
-            byte[] formData = System.Text.UTF8Encoding.UTF8.GetBytes(URIPostData);
+            byte[] formData = System.Text.UTF8Encoding.UTF8.GetBytes(postdata);
             using (System.IO.Stream requestStream = req.GetRequestStream())
                 requestStream.Write(formData, 0, formData.Length);
             using (WebResponse resp = req.GetResponse())
             using (Stream responseStream = resp.GetResponseStream())
             using (StreamReader sr = new StreamReader(responseStream))
             {
-                string sresult = sr.ReadToEnd();
-                return sresult;
+                return sr.ReadToEnd();
             }
         }
     }

@@ -797,8 +797,7 @@ namespace Nortevo
             using (Stream responseStream = response.GetResponseStream())
             using (StreamReader reader = new StreamReader(responseStream))
             {
-                string result = reader.ReadToEnd();
-                return result;
+                return reader.ReadToEnd();
             }
         }
 

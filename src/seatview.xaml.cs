@@ -90,14 +90,11 @@ namespace Nortevo
 
         public string PostForm(string url, string postdata)
         {
-            string strUrl = url;
-            HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(strUrl);
+            HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
 
-            string postData = postdata;
-
-            byte[] data = Encoding.UTF8.GetBytes(postData);
+            byte[] data = Encoding.UTF8.GetBytes(postdata);
             using (System.IO.Stream stream = request.GetRequestStream())
                 stream.Write(data, 0, data.Length);
 
@@ -105,8 +102,7 @@ namespace Nortevo
             using (System.IO.Stream dataStream = response.GetResponseStream())
             using (var reader = new StreamReader(dataStream))
             {
-                string urlResponse = reader.ReadToEnd();
-                return urlResponse;
+                return reader.ReadToEnd();
             }
         }
 

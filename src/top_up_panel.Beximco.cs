@@ -36,10 +36,9 @@ namespace Nortevo
                     // Credentials, account number and amount travel as path segments, so each is
                     // escaped with Uri.EscapeDataString; a '/' in any of them would otherwise
                     // shift the segments.
-                    string url1 = (((("https://topup-gateway.example/Beximco/beximco.php/" + Uri.EscapeDataString(Convert.ToString(this.username))).ToString() + "/") + Uri.EscapeDataString(Convert.ToString(this.password)) + "/") + Uri.EscapeDataString(account_number)) + "/" + Uri.EscapeDataString(amount) + "/desktop";
+                    string url1 = "https://topup-gateway.example/Beximco/beximco.php/" + Uri.EscapeDataString(this.username) + "/" + Uri.EscapeDataString(this.password) + "/" + Uri.EscapeDataString(account_number) + "/" + Uri.EscapeDataString(amount) + "/desktop";
 
-                    string result2 = "";
-                    string result1 = this.PostForm(url1, result2);
+                    string result1 = this.PostForm(url1, "");
 
                     // An empty reply skips the message box entirely, so the user sees nothing, but
                     // the fields are still cleared below.

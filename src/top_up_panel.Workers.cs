@@ -511,20 +511,17 @@ namespace Nortevo
 
         public String PostForm(string url, string postdata)
         {
-            var URL = url;
-            var request = (HttpWebRequest)WebRequest.Create(URL);
+            var request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
-            var postData = postdata;
-            var data = Encoding.UTF8.GetBytes(postData);
+            var data = Encoding.UTF8.GetBytes(postdata);
             using (var stream = request.GetRequestStream())
                 stream.Write(data, 0, data.Length);
             using (WebResponse webResponse = request.GetResponse())
             using (Stream postresponse = webResponse.GetResponseStream())
             using (StreamReader reader = new StreamReader(postresponse))
             {
-                string posteddata = reader.ReadToEnd();
-                return posteddata;
+                return reader.ReadToEnd();
             }
 
         }

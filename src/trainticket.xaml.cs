@@ -196,16 +196,14 @@ namespace Nortevo
             var request = (HttpWebRequest)WebRequest.Create(url);
             request.Method = "POST";
             request.ContentType = "application/x-www-form-urlencoded";
-            var data = postdata;
-            var bytes = Encoding.UTF8.GetBytes(data);
+            var bytes = Encoding.UTF8.GetBytes(postdata);
             using (var newStream = request.GetRequestStream())
                 newStream.Write(bytes, 0, bytes.Length);
             using (var response = request.GetResponse())
             using (var responseStream = response.GetResponseStream())
             using (var reader = new StreamReader(responseStream))
             {
-                string decode = reader.ReadToEnd();
-                return decode;
+                return reader.ReadToEnd();
             }
         }
 
