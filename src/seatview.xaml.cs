@@ -206,7 +206,7 @@ namespace Nortevo
         #endregion
         private void txt_msisdn_number_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            if (mobileTextBox.Text.Length > Convert.ToInt32(14))
+            if (mobileTextBox.Text.Length > 14)
             {
                 e.Handled = true;
             }

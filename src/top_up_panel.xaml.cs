@@ -48,16 +48,13 @@ namespace Nortevo
         BackgroundWorker multiTopUpWorker = new BackgroundWorker();
         BackgroundWorker qubeeBeximcoWorker = new BackgroundWorker();
         BackgroundWorker balanceWorker = new BackgroundWorker();
-        BackgroundWorker bkashtopelrolor = new BackgroundWorker();
         BackgroundWorker pollybiddut = new BackgroundWorker();
         BackgroundWorker bulk_recharge = new BackgroundWorker();
-        BackgroundWorker busticketwork = new BackgroundWorker();
         BackgroundWorker dpdcbillPay = new BackgroundWorker();
         BackgroundWorker wasaBillPay = new BackgroundWorker();
 
         public string dpdcBillyear;
         public string dpdcBillmonth;
-        private DateTime jjdate;
         private DateTime dpdcBillDate;
         private DateTime westZoneMonthData;
         public string title = "PelroLor";
