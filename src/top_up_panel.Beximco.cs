@@ -44,8 +44,6 @@ namespace Nortevo
                     // the fields are still cleared below.
                     if (result1 != "")
                     {
-                        string[] message = result1.Split(new char[] {
-                        '@'});
                         string status1 = "";
                         dynamic rootObject = JsonConvert.DeserializeObject(result1);
 
@@ -53,13 +51,13 @@ namespace Nortevo
                         // status throws and lands in the catch, which enables the button again.
                         if (rootObject.status == 200)
                         {
-                            status1 += Convert.ToString("Message: " + rootObject.message + "\r\n");
-                            status1 += Convert.ToString("Commission: " + rootObject.data + "\r\n");
+                            status1 += "Message: " + rootObject.message + "\r\n";
+                            status1 += "Commission: " + rootObject.data + "\r\n";
                         }
 
                         else
                         {
-                            status1 += Convert.ToString("Message: " + rootObject.message + "\r\n");
+                            status1 += "Message: " + rootObject.message + "\r\n";
                         }
 
                         MessageBox.Show(status1);
