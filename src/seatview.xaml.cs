@@ -28,7 +28,7 @@ namespace Nortevo
     public partial class seatview : System.Windows.Window, INotifyPropertyChanged
     {
         string[] urlOutputArray;
-        public class BoolStringClass
+        public class SeatItem
         {
             public string TheText { get; set; }
             public int TheValue { get; set; }
@@ -47,13 +47,13 @@ namespace Nortevo
 
         }
 
-        public ObservableCollection<BoolStringClass> TheList { get; set; }
-        public ObservableCollection<BoolStringClass> TheList1 { get; set; }
-        public ObservableCollection<BoolStringClass> TheList2 { get; set; }
+        public ObservableCollection<SeatItem> TheList { get; set; }
+        public ObservableCollection<SeatItem> TheList1 { get; set; }
+        public ObservableCollection<SeatItem> TheList2 { get; set; }
 
         int seatfair = 0;
         int tfair = 0;
-        int x = 1;
+        int seatCount = 1;
 
         System.ComponentModel.RunWorkerCompletedEventArgs e;
         object sender;
@@ -344,7 +344,7 @@ namespace Nortevo
         {
             int maxCount = Convert.ToInt32(urlOutputArray[1]);
 
-            TheList = new ObservableCollection<BoolStringClass>();
+            TheList = new ObservableCollection<SeatItem>();
             int maxnumber;
             
 
@@ -359,7 +359,7 @@ namespace Nortevo
 
             for (int i = 1; i <= maxnumber; i++)
             {
-                TheList.Add(new BoolStringClass()
+                TheList.Add(new SeatItem()
                 {
                     TheText = urlOutputArray[3 + (3 * (i - 1))].Trim(),
                     TheValue = i,
@@ -367,7 +367,7 @@ namespace Nortevo
             }
 
 
-            TheList1 = new ObservableCollection<BoolStringClass>();
+            TheList1 = new ObservableCollection<SeatItem>();
             int maxnumber1;
 
 
@@ -382,7 +382,7 @@ namespace Nortevo
 
             for (int i = 11; i <= maxnumber1; i++)
             {
-                TheList1.Add(new BoolStringClass()
+                TheList1.Add(new SeatItem()
                 {
                     TheText1 = urlOutputArray[3 + (3 * (i - 1))].Trim(),
                     TheValue1 = i,
@@ -390,7 +390,7 @@ namespace Nortevo
             }
 
 
-            TheList2 = new ObservableCollection<BoolStringClass>();
+            TheList2 = new ObservableCollection<SeatItem>();
             int maxnumber2;
 
 
@@ -405,7 +405,7 @@ namespace Nortevo
 
             for (int i = 21; i <= maxnumber2; i++)
             {
-                TheList2.Add(new BoolStringClass()
+                TheList2.Add(new SeatItem()
                 {
                     TheText2 = urlOutputArray[3 + (3 * (i - 1))].Trim(),
                     TheValue2 = i,
@@ -432,7 +432,7 @@ namespace Nortevo
             else
             {
                 seadname = seadname + "," + seatno;
-                x = x + 1;
+                seatCount = seatCount + 1;
             }
 
             if (seatid == null)
@@ -520,7 +520,7 @@ namespace Nortevo
             seadname = seadn;
             seatid = seatidd;
             seatfairurl = seatfairs;
-            x = seadname == null ? 1 : seadname.Split(',').Length;
+            seatCount = seadname == null ? 1 : seadname.Split(',').Length;
 
             this.Dispatcher.Invoke(new Action(() =>
             {
@@ -581,7 +581,7 @@ private void confirmButton_Click(object sender, RoutedEventArgs e)
                     PanelLoading = true;
                 }));
 
-                string urlstring = "https://203.0.113.10/bus_bd/bus.php?imei=" + appusername + "&pin=" + userpassword + "&mode=temporaryseats&option_id=" + optionid + "&seatid=" + seatid + "&seat_no=" + seadname + "&no_of_seat=" + x + "&boardingpointsid=" + Uri.EscapeDataString(bordingid) + "&securityKey=" + bussky + "&name=" + Uri.EscapeDataString(name) + "&mobilenumber=" + Uri.EscapeDataString(mobilenumber) + "&seatfare=" + seatfairurl;
+                string urlstring = "https://203.0.113.10/bus_bd/bus.php?imei=" + appusername + "&pin=" + userpassword + "&mode=temporaryseats&option_id=" + optionid + "&seatid=" + seatid + "&seat_no=" + seadname + "&no_of_seat=" + seatCount + "&boardingpointsid=" + Uri.EscapeDataString(bordingid) + "&securityKey=" + bussky + "&name=" + Uri.EscapeDataString(name) + "&mobilenumber=" + Uri.EscapeDataString(mobilenumber) + "&seatfare=" + seatfairurl;
                 string postdata = "";
                 string urlOutput2 = PostForm(urlstring, postdata);  //set data to urlOutput data
 

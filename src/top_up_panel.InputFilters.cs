@@ -476,7 +476,7 @@ namespace Nortevo
             }
         }
 
-        private void WestzomeaCoustomer_Mobile_No_TextChanged(object sender, TextChangedEventArgs e)
+        private void westZoneCoustomerMobileNo_TextChanged(object sender, TextChangedEventArgs e)
         {
             try
             {
@@ -732,7 +732,7 @@ namespace Nortevo
         /// <summary>
         /// Filters descoPayerMblnumber; the handler name differs from the control it reads.
         /// </summary>
-        private void descomoBillChecketextBox_TextChanged(object sender, TextChangedEventArgs e)
+        private void descoPayerMblnumber_TextChanged(object sender, TextChangedEventArgs e)
         {
             try
             {
