@@ -27,7 +27,7 @@ namespace Nortevo
         /// some passenger types, age. Each choice is kept in one of these fields, and the later
         /// requests read them.
         /// </summary>
-        DateTime jjdate;
+        DateTime journeyDate;
         /// <summary>
         /// Year, month and day are joined with '-' and are not zero-padded. The requests below
         /// never send this field; they send date instead.
@@ -217,9 +217,9 @@ namespace Nortevo
                 if (trainjourney.Text != "")
                 {
                     // The displayed text is parsed with the current culture's date format.
-                    jjdate = Convert.ToDateTime(trainjourney.Text.Trim());
-                    trainjdate = jjdate.Year.ToString() + '-' + jjdate.Month.ToString() + '-' + jjdate.Day.ToString();
-                    date = jjdate.Day.ToString();
+                    journeyDate = Convert.ToDateTime(trainjourney.Text.Trim());
+                    trainjdate = journeyDate.Year.ToString() + '-' + journeyDate.Month.ToString() + '-' + journeyDate.Day.ToString();
+                    date = journeyDate.Day.ToString();
                     // The source list is fetched as soon as a date is chosen.
                     train_ticket_source(sender, e);
                 }
