@@ -24,7 +24,7 @@ namespace Nortevo
             string[] msisdn_number = new string[5];
             string[] txt_conn_type = new string[5];
             string[] txt_amount = new string[5];
-            Dictionary<string, dynamic> mssidn_number2 = new Dictionary<string, dynamic>();
+            Dictionary<string, dynamic> msisdnBoxes = new Dictionary<string, dynamic>();
             Dictionary<string, dynamic> conn_type = new Dictionary<string, dynamic>();
             Dictionary<string, dynamic> amount = new Dictionary<string, dynamic>();
             for (int i_i = 1; i_i < 5; i_i++)
@@ -36,8 +36,8 @@ namespace Nortevo
                     RadioButton conn_type1 = someStackPanel.FindName("rdr_prepaid" + i_i) as RadioButton;
                     TextBox amount1 = someStackPanel.FindName("amount" + i_i) as TextBox;
                     if(mssidn_number.Text != ""){
-                        string row = (mssidn_number2.Count + 1).ToString();
-                        mssidn_number2.Add(row, mssidn_number);
+                        string row = (msisdnBoxes.Count + 1).ToString();
+                        msisdnBoxes.Add(row, mssidn_number);
                         conn_type.Add(row, conn_type1);
                         amount.Add(row, amount1);
                     }
@@ -47,17 +47,17 @@ namespace Nortevo
          
             string multitop_message = "";
             status = true;
-            for (int i = 1; i <= mssidn_number2.Count; i++)
+            for (int i = 1; i <= msisdnBoxes.Count; i++)
             {
                 try {
                     this.Dispatcher.Invoke(new Action(() =>
                     {
                         try
                         {
-                            if (mssidn_number2[i.ToString()].Text == "")
+                            if (msisdnBoxes[i.ToString()].Text == "")
                             {
 
-                                mssidn_number2[i.ToString()].Focus();
+                                msisdnBoxes[i.ToString()].Focus();
                                 MessageBox.Show("Number Cannot Be Empty.");
 
                                 status = false;
@@ -76,17 +76,17 @@ namespace Nortevo
                                 MessageBox.Show(" Amount Connot grater Then 7 Digit");
                                 status = false;
                             }
-                            else if (mssidn_number2[i.ToString()].Text.Length < 11)
+                            else if (msisdnBoxes[i.ToString()].Text.Length < 11)
                             {
 
-                                mssidn_number2[i.ToString()].Focus();
+                                msisdnBoxes[i.ToString()].Focus();
                                 MessageBox.Show("Number Cannot be Less Then 11 Digit .");
                                 status = false;
                             }
-                            else if (mssidn_number2[i.ToString()].Text.Length > 11)
+                            else if (msisdnBoxes[i.ToString()].Text.Length > 11)
                             {
                                 MessageBox.Show("Number Cannot be greater Then 11 Digit. ");
-                                mssidn_number2[i.ToString()].Focus();
+                                msisdnBoxes[i.ToString()].Focus();
                                 status = false;
 
                             }
@@ -94,7 +94,7 @@ namespace Nortevo
                             {
                                 if (status)
                                     status = true;
-                                msisdn_number[i] = mssidn_number2[i.ToString()].Text;
+                                msisdn_number[i] = msisdnBoxes[i.ToString()].Text;
                                 if (conn_type[i.ToString()].IsChecked == true)
                                 {
                                     txt_conn_type[i] = "prepaid";
@@ -118,7 +118,7 @@ namespace Nortevo
                 {
                     this.Dispatcher.Invoke(new Action(() =>
                     {
-                        mssidn_number2[i.ToString()].Text = "";
+                        msisdnBoxes[i.ToString()].Text = "";
                         amount[i.ToString()].Text = "";
                         process_recharge.IsEnabled = true;
                         txt_msisdn_number1.Focus();
@@ -135,7 +135,7 @@ namespace Nortevo
 
             if (status == true)
             {
-                for (int i_i = 1; i_i <= mssidn_number2.Count; i_i++)
+                for (int i_i = 1; i_i <= msisdnBoxes.Count; i_i++)
                 {
                     try
                     {
@@ -177,7 +177,7 @@ namespace Nortevo
                             {
                                 try
                                 {
-                                    mssidn_number2[i_i.ToString()].Text = "";
+                                    msisdnBoxes[i_i.ToString()].Text = "";
                                     amount[i_i.ToString()].Text = "";
                                     process_recharge.IsEnabled = true;
                                     txt_msisdn_number1.Focus();
@@ -198,7 +198,7 @@ namespace Nortevo
                     {
                         this.Dispatcher.Invoke(new Action(() =>
                         {
-                            mssidn_number2[i_i.ToString()].Text = "";
+                            msisdnBoxes[i_i.ToString()].Text = "";
                             amount[i_i.ToString()].Text = "";
                             process_recharge.IsEnabled = true;
                             txt_msisdn_number1.Focus();
